@@ -1,0 +1,11 @@
+namespace OMVISUALLib
+{
+    public enum ResetViewParams
+    {
+        /// <summary>
+        /// Zero only redraws; 1 also restores the default camera.
+        /// </summary>
+        RefreshView = 0,
+        ResetToDefaultView = 1,
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace BackgroundWinNS
+{
+	public class CSendSetBackWinFocusEventArgs : System.EventArgs 
+	{
+		public CSendSetBackWinFocusEventArgs()
+		{
+		}
+	}
+}
