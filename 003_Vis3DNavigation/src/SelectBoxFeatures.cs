@@ -17,6 +17,15 @@ namespace Vis3DNavigation
         /// <summary>
         /// Each flag takes its own bit; a new one has to use the next free bit, 0x0100.
         /// </summary>
-        ZoomBox             = 0x0080        // box can be used for picture zooming
+        ZoomBox             = 0x0080,       // box can be used for picture zooming
+        // Defines selection modes (joined from SelectBoxParams.cs)
+        ORTHO_SELECTION = 0x01,
+        FREE_SELECTION  = 0x02,
+        /// <summary>
+        /// Every feature that keeps the box drawn from a corner by dragging. CenteredWithMark (box
+        /// grows around the press point) and HiliteSelection (a press beside the box moves it)
+        /// start a box another way and stay out.
+        /// </summary>
+        All                 = Resizable | Handles | TickMarks | PointGrid | Movable | ZoomBox
     };
 }

@@ -3,15 +3,6 @@ using VtkMathFunctions;
 namespace Vis3DNavigation
 {
     /**
-     * Defines selection modes
-     */
-    public enum SelectBoxFeatures 
-    { 
-        ORTHO_SELECTION = 0x01,
-        FREE_SELECTION  = 0x02,
-    }
-
-    /**
      * Defines parameters feature of the tool SelectBox
      */
     public class SelectBoxParams : VisToolParams

@@ -115,7 +115,8 @@ namespace Vis3DNavigation
         Undefined = 0,
         Cursor = 1,
         SelectRect = 2,
-        RangeBars = 4
+        RangeBars = 4,
+        SelectPolygon = 8
     };
  
 }
