@@ -117,7 +117,9 @@ namespace OMVISUALLib
 			this.m_aEventSinkHelpers = new System.Collections.ArrayList();
 		}
 
-		public void add_OnProgressChange(ISerVisualEvents_OnProgressChangeEventHandler handler)
+		public event ISerVisualEvents_OnProgressChangeEventHandler OnProgressChange
+		{
+		add
 		{
 			// Subscribing and unsubscribing both lock on this instance, so the list, the
 			// connection point and the cookies change as one step.
@@ -139,7 +141,7 @@ namespace OMVISUALLib
 				// to the list.
 				this.m_ConnectionPoint.Advise(sh, out cookie);
 				sh.m_dwCookie = cookie;
-				sh.m_OnProgressChangeDelegate = handler;
+				sh.m_OnProgressChangeDelegate = value;
 				this.m_aEventSinkHelpers.Add(sh);
 			}
 			finally
@@ -148,7 +150,7 @@ namespace OMVISUALLib
 			}
 		}
 
-		public void remove_OnProgressChange(ISerVisualEvents_OnProgressChangeEventHandler handler)
+		remove
 		{
 			System.Threading.Monitor.Enter(this);
 			try
@@ -165,7 +167,7 @@ namespace OMVISUALLib
 						// Only the first sink holding an equal delegate for this event is removed.
 						// A handler added twice needs two removes, and a null or unknown handler
 						// removes nothing.
-						if (sh.m_OnProgressChangeDelegate != null && sh.m_OnProgressChangeDelegate.Equals(handler))
+						if (sh.m_OnProgressChangeDelegate != null && sh.m_OnProgressChangeDelegate.Equals(value))
 						{
 							this.m_aEventSinkHelpers.RemoveAt(tcp);
 							this.m_ConnectionPoint.Unadvise(sh.m_dwCookie);
@@ -193,8 +195,11 @@ namespace OMVISUALLib
 				System.Threading.Monitor.Exit(this);
 			}
 		}
+		}
 
-		public void add_OnPointPick(ISerVisualEvents_OnPointPickEventHandler handler)
+		public event ISerVisualEvents_OnPointPickEventHandler OnPointPick
+		{
+		add
 		{
 			System.Threading.Monitor.Enter(this);
 			try
@@ -207,7 +212,7 @@ namespace OMVISUALLib
 				int cookie = 0;
 				this.m_ConnectionPoint.Advise(sh, out cookie);
 				sh.m_dwCookie = cookie;
-				sh.m_OnPointPickDelegate = handler;
+				sh.m_OnPointPickDelegate = value;
 				this.m_aEventSinkHelpers.Add(sh);
 			}
 			finally
@@ -216,7 +221,7 @@ namespace OMVISUALLib
 			}
 		}
 
-		public void remove_OnPointPick(ISerVisualEvents_OnPointPickEventHandler handler)
+		remove
 		{
 			System.Threading.Monitor.Enter(this);
 			try
@@ -228,7 +233,7 @@ namespace OMVISUALLib
 					while (tcp < ctr)
 					{
 						ISerVisualEvents_SinkHelper sh = (ISerVisualEvents_SinkHelper)this.m_aEventSinkHelpers[tcp];
-						if (sh.m_OnPointPickDelegate != null && sh.m_OnPointPickDelegate.Equals(handler))
+						if (sh.m_OnPointPickDelegate != null && sh.m_OnPointPickDelegate.Equals(value))
 						{
 							this.m_aEventSinkHelpers.RemoveAt(tcp);
 							this.m_ConnectionPoint.Unadvise(sh.m_dwCookie);
@@ -253,8 +258,11 @@ namespace OMVISUALLib
 				System.Threading.Monitor.Exit(this);
 			}
 		}
+		}
 
-		public void add_OnRightButtonClick(ISerVisualEvents_OnRightButtonClickEventHandler handler)
+		public event ISerVisualEvents_OnRightButtonClickEventHandler OnRightButtonClick
+		{
+		add
 		{
 			System.Threading.Monitor.Enter(this);
 			try
@@ -267,7 +275,7 @@ namespace OMVISUALLib
 				int cookie = 0;
 				this.m_ConnectionPoint.Advise(sh, out cookie);
 				sh.m_dwCookie = cookie;
-				sh.m_OnRightButtonClickDelegate = handler;
+				sh.m_OnRightButtonClickDelegate = value;
 				this.m_aEventSinkHelpers.Add(sh);
 			}
 			finally
@@ -276,7 +284,7 @@ namespace OMVISUALLib
 			}
 		}
 
-		public void remove_OnRightButtonClick(ISerVisualEvents_OnRightButtonClickEventHandler handler)
+		remove
 		{
 			System.Threading.Monitor.Enter(this);
 			try
@@ -288,7 +296,7 @@ namespace OMVISUALLib
 					while (tcp < ctr)
 					{
 						ISerVisualEvents_SinkHelper sh = (ISerVisualEvents_SinkHelper)this.m_aEventSinkHelpers[tcp];
-						if (sh.m_OnRightButtonClickDelegate != null && sh.m_OnRightButtonClickDelegate.Equals(handler))
+						if (sh.m_OnRightButtonClickDelegate != null && sh.m_OnRightButtonClickDelegate.Equals(value))
 						{
 							this.m_aEventSinkHelpers.RemoveAt(tcp);
 							this.m_ConnectionPoint.Unadvise(sh.m_dwCookie);
@@ -313,8 +321,11 @@ namespace OMVISUALLib
 				System.Threading.Monitor.Exit(this);
 			}
 		}
+		}
 
-		public void add_OnCursorStateChange(ISerVisualEvents_OnCursorStateChangeEventHandler handler)
+		public event ISerVisualEvents_OnCursorStateChangeEventHandler OnCursorStateChange
+		{
+		add
 		{
 			System.Threading.Monitor.Enter(this);
 			try
@@ -327,7 +338,7 @@ namespace OMVISUALLib
 				int cookie = 0;
 				this.m_ConnectionPoint.Advise(sh, out cookie);
 				sh.m_dwCookie = cookie;
-				sh.m_OnCursorStateChangeDelegate = handler;
+				sh.m_OnCursorStateChangeDelegate = value;
 				this.m_aEventSinkHelpers.Add(sh);
 			}
 			finally
@@ -336,7 +347,7 @@ namespace OMVISUALLib
 			}
 		}
 
-		public void remove_OnCursorStateChange(ISerVisualEvents_OnCursorStateChangeEventHandler handler)
+		remove
 		{
 			System.Threading.Monitor.Enter(this);
 			try
@@ -348,7 +359,7 @@ namespace OMVISUALLib
 					while (tcp < ctr)
 					{
 						ISerVisualEvents_SinkHelper sh = (ISerVisualEvents_SinkHelper)this.m_aEventSinkHelpers[tcp];
-						if (sh.m_OnCursorStateChangeDelegate != null && sh.m_OnCursorStateChangeDelegate.Equals(handler))
+						if (sh.m_OnCursorStateChangeDelegate != null && sh.m_OnCursorStateChangeDelegate.Equals(value))
 						{
 							this.m_aEventSinkHelpers.RemoveAt(tcp);
 							this.m_ConnectionPoint.Unadvise(sh.m_dwCookie);
@@ -373,8 +384,11 @@ namespace OMVISUALLib
 				System.Threading.Monitor.Exit(this);
 			}
 		}
+		}
 
-		public void add_OnCameraViewChange(ISerVisualEvents_OnCameraViewChangeEventHandler handler)
+		public event ISerVisualEvents_OnCameraViewChangeEventHandler OnCameraViewChange
+		{
+		add
 		{
 			System.Threading.Monitor.Enter(this);
 			try
@@ -387,7 +401,7 @@ namespace OMVISUALLib
 				int cookie = 0;
 				this.m_ConnectionPoint.Advise(sh, out cookie);
 				sh.m_dwCookie = cookie;
-				sh.m_OnCameraViewChangeDelegate = handler;
+				sh.m_OnCameraViewChangeDelegate = value;
 				this.m_aEventSinkHelpers.Add(sh);
 			}
 			finally
@@ -396,7 +410,7 @@ namespace OMVISUALLib
 			}
 		}
 
-		public void remove_OnCameraViewChange(ISerVisualEvents_OnCameraViewChangeEventHandler handler)
+		remove
 		{
 			System.Threading.Monitor.Enter(this);
 			try
@@ -408,7 +422,7 @@ namespace OMVISUALLib
 					while (tcp < ctr)
 					{
 						ISerVisualEvents_SinkHelper sh = (ISerVisualEvents_SinkHelper)this.m_aEventSinkHelpers[tcp];
-						if (sh.m_OnCameraViewChangeDelegate != null && sh.m_OnCameraViewChangeDelegate.Equals(handler))
+						if (sh.m_OnCameraViewChangeDelegate != null && sh.m_OnCameraViewChangeDelegate.Equals(value))
 						{
 							this.m_aEventSinkHelpers.RemoveAt(tcp);
 							this.m_ConnectionPoint.Unadvise(sh.m_dwCookie);
@@ -432,6 +446,7 @@ namespace OMVISUALLib
 			{
 				System.Threading.Monitor.Exit(this);
 			}
+		}
 		}
 
 		public ISerVisualEvents_EventProvider(object source)
@@ -443,7 +458,7 @@ namespace OMVISUALLib
 
 		public void Dispose()
 		{
-			this.Finalize();
+			this.ReleaseConnection();
 			GC.SuppressFinalize(this);
 		}
 	}
@@ -457,7 +472,9 @@ namespace OMVISUALLib
 		Autoscaling_YToX,
 		Autoscaling_ZToX,
 		Autoscaling_YToMaxXZ,
-		Autoscaling_ZToMaxXY
+		Autoscaling_ZToMaxXY,
+		NumericScalingModeMask = 0x100,
+		MinMaxCoordRangeEnabledMask = 0x200
 	}
 	public enum Blanking_Options
 	{
@@ -476,7 +493,11 @@ namespace OMVISUALLib
 		Event_CameraViewChanged = 4,
 		Event_MouseClickForwarded = 8,
 		Event_CursorStateChanged = 16,
-		Event_All = 16777215
+		Event_All = 16777215,
+		PointPick = Event_PointPicked,
+		CameraViewChange = Event_CameraViewChanged,
+		MouseRightClick = Event_MouseClickForwarded,
+		CursorStateChange = Event_CursorStateChanged
 	}
 	public enum ColorSchemeScaleTypes
 	{
@@ -496,13 +517,20 @@ namespace OMVISUALLib
 		/// Custom is 10 and does not follow the preceding values, so it cannot be derived by
 		/// counting.
 		/// </summary>
-		ColorScheme_Custom = 10
+		ColorScheme_Custom = 10,
+		/// <summary>
+		/// The custom palette, one colour per category.
+		/// </summary>
+		CustomCategoricalColorScheme = ColorScheme_Custom
 	}
 	public enum CoordinateAxes
 	{
 		CoordAxis_X,
 		CoordAxis_Y,
-		CoordAxis_Z
+		CoordAxis_Z,
+		XAxisCoordinate = CoordAxis_X,
+		YAxisCoordinate = CoordAxis_Y,
+		ZAxisCoordinate = CoordAxis_Z
 	}
 	public enum CursorOptions
 	{
@@ -510,12 +538,14 @@ namespace OMVISUALLib
 		Cursor_ExtendedCrosshair = 3,
 		Cursor_RectangFrame_XY = 4,
 		Cursor_RectangFrame_XZ = 5,
-		Cursor_RectangFrame_YZ = 6
+		Cursor_RectangFrame_YZ = 6,
+		CircleWithSpotCursor = 7
 	}
 	public enum DisplayCopyTypes
 	{
 		CopyAsBitmap = 1,
-		CopyAsMetafile = 2
+		CopyAsMetafile = 2,
+		BitmapCopyType = CopyAsBitmap
 	}
 	public enum DrawInWinDC_Options
 	{
@@ -536,7 +566,9 @@ namespace OMVISUALLib
 		GraphStyle_Contour = 0x20,
 		GraphStyle_GouraudShading = 0x40,
 		GraphStyle_Triangulate = 0x80,
-		GraphStyle_ProfileContour = 0x100
+		GraphStyle_ProfileContour = 0x100,
+		Style2DPointField = 0x200,
+		StyleNoSetCenterAsOrigin = 0x400
 	}
 	/// <summary>
 	/// Callback interface called through IUnknown. It is identified only by the GUID above, so the

@@ -15,5 +15,9 @@ namespace OMVISUALLib
         LabelPosition_BottomLeft = 7,
         LabelPosition_BottomCenter = 8,
         LabelPosition_BottomRight = 9,
+        /// <summary>
+        /// Legend labels one under another.
+        /// </summary>
+        LabelsInColumn = 0x10,
     }
 }

@@ -8,5 +8,7 @@ namespace OMVISUALLib
         Lighting_NoShading = 0,
         Lighting_Default = 1,
         Lighting_Headlight = 2,
+        NoLighting = Lighting_NoShading,
+        DefaultLighting = Lighting_Default,
     }
 }

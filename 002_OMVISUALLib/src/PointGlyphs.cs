@@ -10,5 +10,9 @@ namespace OMVISUALLib
         Glyph_3DCross = 2,
         Glyph_Tetrahedron = 3,
         Glyph_Cube = 4,
+        StarGlyph = 5,
+        DiamondGlyph = 6,
+        TriangleGlyph = 7,
+        CircleGlyph = 8,
     }
 }

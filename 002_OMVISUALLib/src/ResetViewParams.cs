@@ -7,5 +7,9 @@ namespace OMVISUALLib
         /// </summary>
         RefreshView = 0,
         ResetToDefaultView = 1,
+        /// <summary>
+        /// Also takes the axis ranges and scales anew from the datasets.
+        /// </summary>
+        ResetMinMaxAndNumericScales = 2,
     }
 }
