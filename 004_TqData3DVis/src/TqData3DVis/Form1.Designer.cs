@@ -60,7 +60,7 @@ namespace TqData3DVis
             this.ctrlResultComps = new TqData3DVis.ResultTableCtrl();
             this.splitContainer2 = new System.Windows.Forms.SplitContainer();
             this.axSerVisual1 = new AxOMVISUALLib.AxSerVisual();
-            this.navigationControl1 = new Vis3DNavigation.NavigationControl();
+            this.navigationControl1 = new TqData3DVis.NavigationControl();
             this.timer1 = new System.Windows.Forms.Timer(this.components);
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.zoomToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -568,7 +568,7 @@ namespace TqData3DVis
         private System.Windows.Forms.ToolStripMenuItem markAsIgnoredToolStripMenuItem;
         private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.SplitContainer splitContainer2;
-        private Vis3DNavigation.NavigationControl navigationControl1;
+        private TqData3DVis.NavigationControl navigationControl1;
         private System.Windows.Forms.ToolStripMenuItem editToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem undoToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem copyToClipboardToolStripMenuItem;

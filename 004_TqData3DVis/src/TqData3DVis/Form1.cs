@@ -10,8 +10,6 @@ using System.Diagnostics;
 using VtkUtilities;
 using Vis3DNavigation;
 
-using OmSerNatOpenImaging;
-using SerializTools;
 
 namespace TqData3DVis
 {
@@ -47,7 +45,7 @@ namespace TqData3DVis
         private int[][,] m_arr3DViewDataIDs;
         
         private int[] m_SelectArgbs;
-        private OmSerNatOpenImaging.SampleParamTypes[] m_hdrColumnTypes;
+        private SampleParamTypes[] m_hdrColumnTypes;
         private string m_title;
         private DisplayColorPalette m_AvailColorPalette;
         private System.Drawing.Color[] m_SelColors;
@@ -223,7 +221,7 @@ namespace TqData3DVis
             {
                 openFileDlg.DefaultExt = Path.GetExtension(m_FileName);
             }
-            openFileDlg.Filter = "Delimited ASCII text files (CSV,TXT)|*.CSV;*.TXT";
+            openFileDlg.Filter = "Delimited ASCII text files (CSV,TXT)|*.CSV;*.TXT;*.csv;*.txt";
             openFileDlg.FileName = m_FileName;
             if (openFileDlg.ShowDialog() == DialogResult.OK)
             {
@@ -792,7 +790,7 @@ namespace TqData3DVis
                 m_slock.Lock();
                 // select color
                 ColorDialog colorDialog = new ColorDialog();
-                int[] arrCustomColr = new int[m_SelColors.Length];
+                int[] arrCustomColr = new int[Math.Min(m_SelColors.Length, 16)]; // the dialog holds 16 custom colours
                 for (int nInd = 0; nInd < arrCustomColr.Length; nInd++)
                     arrCustomColr[nInd] = RgbaToColorref(m_SelColors[nInd].ToArgb());
                 colorDialog.CustomColors = (int[])arrCustomColr.Clone();

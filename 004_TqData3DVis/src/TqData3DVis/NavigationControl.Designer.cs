@@ -82,7 +82,7 @@ namespace TqData3DVis
       this.chart2DNavig1.GraphTitle = "XY view";
       this.chart2DNavig1.Location = new System.Drawing.Point(0, 19);
       this.chart2DNavig1.Name = "chart2DNavig1";
-      this.chart2DNavig1.OriginPosition = Vis3DNavigation.GraphBoard.OriginPosition.LOWER_LEFT;
+      this.chart2DNavig1.OriginPosition = Vis3DNavigation.GraphBoard.OriginPosition.BottomLeft;
       this.chart2DNavig1.Size = new System.Drawing.Size(186, 220);
       this.chart2DNavig1.TabIndex = 0;
       this.chart2DNavig1.ToolColor = System.Drawing.Color.Red;
@@ -110,7 +110,7 @@ namespace TqData3DVis
       this.chart2DNavig2.GraphTitle = "XZ view";
       this.chart2DNavig2.Location = new System.Drawing.Point(0, 0);
       this.chart2DNavig2.Name = "chart2DNavig2";
-      this.chart2DNavig2.OriginPosition = Vis3DNavigation.GraphBoard.OriginPosition.LOWER_LEFT;
+      this.chart2DNavig2.OriginPosition = Vis3DNavigation.GraphBoard.OriginPosition.BottomLeft;
       this.chart2DNavig2.Size = new System.Drawing.Size(186, 219);
       this.chart2DNavig2.TabIndex = 1;
       this.chart2DNavig2.ToolColor = System.Drawing.Color.Red;

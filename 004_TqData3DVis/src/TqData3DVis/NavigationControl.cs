@@ -241,8 +241,8 @@ namespace TqData3DVis
       currWorldRange.ZRange = new double[2];
 
       // Both views write the X range; the XY view is read last, so its X range wins.
-      chart2DNavig2.GetSelectXYRanges(ref currWorldRange.XRange[0], ref currWorldRange.XRange[1], ref currWorldRange.ZRange[0], ref currWorldRange.ZRange[1]);
-      chart2DNavig1.GetSelectXYRanges(ref currWorldRange.XRange[0], ref currWorldRange.XRange[1], ref currWorldRange.YRange[0], ref currWorldRange.YRange[1]);
+      chart2DNavig2.GetSelectXYRanges(out currWorldRange.XRange[0], out currWorldRange.XRange[1], out currWorldRange.ZRange[0], out currWorldRange.ZRange[1]);
+      chart2DNavig1.GetSelectXYRanges(out currWorldRange.XRange[0], out currWorldRange.XRange[1], out currWorldRange.YRange[0], out currWorldRange.YRange[1]);
 
       return currWorldRange;
     }
@@ -250,10 +250,10 @@ namespace TqData3DVis
     {
       // Dimension indexes come from SetControlLayout at Load; before that they are all zero and
       // both views would plot X against X.
-      chart2DNavig1.Reset(GraphBoard.OriginPosition.LOWER_LEFT, "XY projection view",
+      chart2DNavig1.Reset(GraphBoard.OriginPosition.BottomLeft, "XY projection view",
                           _axisLabels[_FirstCtrlDims[0]], _axisLabels[_FirstCtrlDims[1]]);
 
-      chart2DNavig2.Reset(GraphBoard.OriginPosition.LOWER_LEFT, "XZ projection view",
+      chart2DNavig2.Reset(GraphBoard.OriginPosition.BottomLeft, "XZ projection view",
                           _axisLabels[_SecondCtrlDims[0]], _axisLabels[_SecondCtrlDims[1]]);
 
       foreach (PointDataSet ptSet in _ptDataSets)

@@ -45,7 +45,7 @@ namespace VtkUtilities
             get => m_bAscending;
             set {
                 m_bAscending = value;
-                m_Comparer = !m_bAscending ? new SLRevComparer<T>() : Comparer<T>.Default;
+                m_Comparer = !m_bAscending ? (IComparer<T>)new SLRevComparer<T>() : Comparer<T>.Default;
             }
         }
         #endregion PROPERTY
