@@ -3,10 +3,7 @@ using System.Runtime.ConstrainedExecution;
 using LocalStrNS;
 using GlobalConstantsNS;
 using SetupInitNS;
-using PathNS;
-using ThreadHandlingNS;
 using AppExceptionsNS;
-using SigVerifyNS;
 
 namespace BackgroundWinNS
 {

@@ -745,17 +745,18 @@ namespace BackgroundWinNS
 				return true;
 			}
 
-			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+			// Platform and version come from GetVersionEx, as Environment.OSVersion reads them on
+			// Windows; under Mono it names the host kernel instead.
+			CNativeMethods.OSVERSIONINFOEX OSVersionInfoPlus;
+			OSVersionInfoPlus = new CNativeMethods.OSVERSIONINFOEX();
+			OSVersionInfoPlus.dwOSVersionInfoSize = Marshal.SizeOf(OSVersionInfoPlus);
+			CNativeMethods.GetVersionEx(ref OSVersionInfoPlus);
+			if (OSVersionInfoPlus.dwPlatformId == (int)PlatformID.Win32NT)
 			{
-				CNativeMethods.OSVERSIONINFOEX OSVersionInfoPlus;
-				OSVersionInfoPlus = new CNativeMethods.OSVERSIONINFOEX();
-				OSVersionInfoPlus.dwOSVersionInfoSize = Marshal.SizeOf(OSVersionInfoPlus);
-				CNativeMethods.GetVersionEx(ref OSVersionInfoPlus);
-
 				foreach (CAllowedVersion SomeOS in m_AllowedOSVersions)
 				{
-					RetVal = CheckOSVerAndSP((int)Environment.OSVersion.Version.Major,
-						(int)Environment.OSVersion.Version.Minor, (int)OSVersionInfoPlus.wServicePackMajor,
+					RetVal = CheckOSVerAndSP(OSVersionInfoPlus.dwMajorVersion,
+						OSVersionInfoPlus.dwMinorVersion, (int)OSVersionInfoPlus.wServicePackMajor,
 						(int)OSVersionInfoPlus.wServicePackMinor, SomeOS.Major, SomeOS.Minor,
 						SomeOS.SPMajor, SomeOS.SPMinor);
 					if (RetVal)
@@ -1322,7 +1323,7 @@ namespace BackgroundWinNS
 
 			// In this event, no DLLs were found matching the selection in the currently selected media. Report
 			// and exit now.
-			if (m_SetupInit.MediaType == CGlobalConsts.SetupType.CascadedDLL
+			if (m_SetupInit.MediaType == CGlobalConsts.SetupType.LibraryOnly
 				&& m_AllNormalInstallers.Count <= 0)
 			{
 				LocalStr = CLocalStr.GetRCStr("CBACKGROUNDWIN_NO_LIBRARIES_FOUND");
@@ -1899,7 +1900,7 @@ namespace BackgroundWinNS
 			{
 				RetVal.Append(CLocalStr.GetRCStr("CBACKGROUNDWIN_RESTPOINT_PRODUCTS"));
 			}
-			else if (m_SetupInit.MediaType == CGlobalConsts.SetupType.CascadedDLL)
+			else if (m_SetupInit.MediaType == CGlobalConsts.SetupType.LibraryOnly)
 			{
 				RetVal.Append(CLocalStr.GetRCStr("CBACKGROUNDWIN_RESTPOINT_LIBRARIES"));
 			}
@@ -1989,7 +1990,7 @@ namespace BackgroundWinNS
 			else 
 			{
                 if (CompleteStatus == CGlobalConsts.InstallationCompleteStatus.ErrorAbort
-					|| CompleteStatus == CGlobalConsts.InstallationCompleteStatus.BadBranch
+					|| CompleteStatus == CGlobalConsts.InstallationCompleteStatus.NotStarted
 					|| CompleteStatus == CGlobalConsts.InstallationCompleteStatus.UnableToStart)
 				{
 					EndMessage.AppendLine(CLocalStr.GetRCStr("CBACKGROUNDWIN_COMPLETE_INSTALL_ERR"));

@@ -18,6 +18,8 @@ namespace BaseDlgNS
 	{
 		//Owned data
 		private Control				m_LastControl;
+		private System.Collections.Hashtable m_BtnResults = new System.Collections.Hashtable();
+		private bool				m_KeepOpen;
 
 		//The background form provides the current GUI cursor to apply
 		//to new forms that are created during setup.
@@ -154,6 +156,50 @@ namespace BaseDlgNS
 			WindowTitle = CStartup.AppProductName;
 
 			this.ActiveControl = this.btnNext;
+		}
+
+		//Mono closes a modal form as soon as a button sets its DialogResult, before the button's
+		//Click handlers can keep the form open with DialogResult.None. So once the form loads, the
+		//wizard buttons hand their result to the form only after all their Click handlers have run.
+		protected override void OnLoad(EventArgs e)
+		{
+			foreach (Button Btn in new Button[] {btnNext, btnBack, btnCancel})
+			{
+				if (Btn.DialogResult != DialogResult.None)
+				{
+					m_BtnResults[Btn] = Btn.DialogResult;
+					Btn.DialogResult = DialogResult.None;
+					Btn.Click += new System.EventHandler(this.WizardBtn_ClickDone);
+				}
+			}
+			base.OnLoad(e);
+		}
+
+		private void WizardBtn_ClickDone(object sender, System.EventArgs e)
+		{
+			bool KeepOpen = m_KeepOpen;
+			m_KeepOpen = false;
+			if (!KeepOpen)
+			{
+				base.DialogResult = (DialogResult)m_BtnResults[sender];
+			}
+		}
+
+		//A Click handler that sets None keeps the form open
+		protected new DialogResult DialogResult
+		{
+			get
+			{
+				return base.DialogResult;
+			}
+			set
+			{
+				if (value == DialogResult.None)
+				{
+					m_KeepOpen = true;
+				}
+				base.DialogResult = value;
+			}
 		}
 
 		private void btnCancel_Click(object sender, System.EventArgs e)

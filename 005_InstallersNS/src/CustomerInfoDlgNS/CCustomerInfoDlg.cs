@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using GlobalConstantsNS;
 using GeneralUtilsNS;
-using CurrentAppSingletonNS;
 using LocalStrNS;
 using Microsoft.Win32;
 using BaseDlgNS;

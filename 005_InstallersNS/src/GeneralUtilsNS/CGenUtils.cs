@@ -532,9 +532,10 @@ namespace GeneralUtilsNS
         public static string GetWindowsFolder()
         {
             string winFolder = @"C:\Windows\";
-            // Uses the parent of the system folder, so the fixed path assigned above is always
-            // replaced.
-            winFolder = FixPath(System.IO.Directory.GetParent(Environment.SystemDirectory).FullName);
+            // Uses the parent of the system folder; where the platform names no system folder
+            // (Mono on Linux), the fixed path assigned above stays.
+            if (Environment.SystemDirectory.Length > 0)
+                winFolder = FixPath(System.IO.Directory.GetParent(Environment.SystemDirectory).FullName);
             return winFolder;
         }
 

@@ -11,7 +11,6 @@ using SetupNS;
 using SetupInitNS;
 using GlobalConstantsNS;
 using GeneralUtilsNS;
-using MCUpdateManagerNS;
 using NativeMethodsNS;
 using BackgroundWinNS;
 using AppExceptionsNS;

@@ -8,10 +8,8 @@ namespace InstallersNS
 	using LocalStrNS;
 	using AppExceptionsNS;
 	using GlobalConstantsNS;
-	using GenAppSecurityNS;
 	using StatusProgressBarNS;
 	using BackgroundWinNS;
-	using PerformLogisticsNS;
 
 	//-------------------------------------------------------------------------
 	// CLASS: CBaseInstallersCollection

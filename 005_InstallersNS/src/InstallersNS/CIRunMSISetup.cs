@@ -120,7 +120,8 @@ namespace InstallersNS
                 }
 
 
-                // The setup path is quoted so paths containing spaces survive as one token.
+                // The setup path is quoted in the displayed command line so paths containing spaces survive as
+                // one token; the process itself is started with the bare path.
                 StringBuilder cmdLine = new StringBuilder("\"");
                 //setup.exe full path
                 cmdLine.Append(this.OwnerInstaller.InstallerFilespecSetup);
@@ -131,7 +132,7 @@ namespace InstallersNS
                 params1.Append(" ");
                 params1.Append(arguments.ToString().Trim());
                 retVal = this.OwnerInstaller.RunInstallProc(
-                                cmdLine.ToString().Trim(),
+                                cmdLine.ToString().Trim().Trim('"'),
                                 arguments.ToString().Trim(),
                                 params1.ToString().Trim());
 

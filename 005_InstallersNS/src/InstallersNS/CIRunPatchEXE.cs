@@ -79,7 +79,7 @@ namespace InstallersNS
             params1.Append(arguments.ToString().Trim());
 
             retVal = this.OwnerInstaller.RunInstallProc(
-                            cmdLine.ToString().Trim(),
+                            cmdLine.ToString().Trim().Trim('"'),
                             arguments.ToString().Trim(),
                             params1.ToString().Trim());
 

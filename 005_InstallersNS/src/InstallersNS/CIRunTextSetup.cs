@@ -72,7 +72,7 @@ namespace InstallersNS
                 //params for debug msg
 
                 retVal = this.OwnerInstaller.RunInstallProc(
-                            cmdLine.ToString().Trim(),
+                            cmdLine.ToString().Trim().Trim('"'),
                             setupExeCmdLine,
                             params1.ToString().Trim());
 

@@ -2,24 +2,14 @@ using System.Text;
 using System.Windows.Forms;
 using System.Management; // New to 4.0
 using LocalStrNS;
-using MessageBoxExNS;
 using AppExceptionsNS;
-using PathNS;
 using GeneralUtilsNS;
 using GlobalConstantsNS;
 using SetupInitNS;
 using StatusProgressBarNS;
 using BackgroundWinNS;
-using ApplicationMessagesNS;
-using ThreadHandlingNS;
-using AppLoggingNS;
-using CmdLine;
 using InstalledMSIProductsNS;
-using SearchManagerNS;
-using PlatformInfoNS;
 using SetupNS;
-using SingleMediaNS;
-using SigVerifyNS;
 
 namespace InstallersNS
 {

@@ -73,7 +73,7 @@ namespace InstallersNS
 		{
 			// Nested installers must be given their owner before any params are read, because
 			// reading may add or log against them.
-			m_NestedInstallers.FinalConstruction(CBackgroundWin.GetThisAsOwner());
+			m_NestedInstallers.FinalConstruction((CBackgroundWin)CBackgroundWin.GetThisAsOwner());
 
 			// A non-empty text file path selects the settings-file source. Otherwise the installer
 			// database is read. Each Get* method rejects the other source type.

@@ -7,16 +7,8 @@ using System.Security.Permissions;
 
 using GlobalConstantsNS;
 using LocalStrNS;
-using DebugMessageDisplayNS;
-using FilePathUtilsNS;
 using BackgroundWinNS;
 using GeneralUtilsNS;
-using FileVerNS;
-using LoadSaveSetupIniNS;
-using SetupIni_PI_Ver_NS;
-using SetupIni_Installer_Supported_OS_NS;
-using ExitSetupNS;
-using InstallerOSInfoNS;
 using StatusProgressBarNS;
 using SetupInitNS;
 
@@ -105,8 +97,7 @@ public class CNormalInstallersCollection : CBaseInstallersCollection, ICloneable
 
                     // UnableToStart, UserContinue and ErrorContinueNext are treated like Success,
                     // so the run carries on with the next installer.
-                    if( (AtomicVal == CGlobalConsts.InstallationCompleteStatus.Success)
-                        || (AtomicVal == CGlobalConsts.InstallationCompleteStatus.UnableToStart)
+                    if( (AtomicVal == CGlobalConsts.InstallationCompleteStatus.UnableToStart)
                         || (AtomicVal == CGlobalConsts.InstallationCompleteStatus.UserContinue)
                         || (AtomicVal == CGlobalConsts.InstallationCompleteStatus.ErrorContinueNext))
                     {
@@ -477,7 +468,7 @@ public class CNormalInstallersCollection : CBaseInstallersCollection, ICloneable
         CNormalInstallersCollection CloneCollection = new CNormalInstallersCollection();
         // Each entry is cloned individually, and the new collection receives the background window
         // as owner, like collections created elsewhere.
-        CloneCollection.FinalConstruction(CBackgroundWin.GetThisAsOwner());
+        CloneCollection.FinalConstruction((CBackgroundWin)CBackgroundWin.GetThisAsOwner());
 
         foreach (CNormalInstaller Installer in this.List)
         {
@@ -844,8 +835,7 @@ public class CNormalInstallersCollection : CBaseInstallersCollection, ICloneable
                                 BackWindow.CurrentInstallerIdx++;
                             }
 
-                            if( (AtomicVal == CGlobalConsts.InstallationCompleteStatus.Success)
-                                || (AtomicVal == CGlobalConsts.InstallationCompleteStatus.UnableToStart)
+                            if( (AtomicVal == CGlobalConsts.InstallationCompleteStatus.UnableToStart)
                                 || (AtomicVal == CGlobalConsts.InstallationCompleteStatus.UserContinue)
                                 || (AtomicVal == CGlobalConsts.InstallationCompleteStatus.ErrorContinueNext))
                             {
@@ -1068,7 +1058,7 @@ public class CNormalInstallersCollection : CBaseInstallersCollection, ICloneable
         public object Clone()
         {
             CPatchInstallersCollection CloneCollection = new CPatchInstallersCollection();
-            CloneCollection.FinalConstruction(CBackgroundWin.GetThisAsOwner());
+            CloneCollection.FinalConstruction((CBackgroundWin)CBackgroundWin.GetThisAsOwner());
 
             foreach (CPatchInstaller Installer in List)
             {

@@ -392,7 +392,7 @@ namespace InstallersNS
             {
                 CGenUtils.SetPrivateProfileStr("FileSettings", "ExitCodeOK", ExitCodeOK.ToString(), TxtFilespec);
             }
-			if (OSBitsInformation != CInstaller.OSBits.Any)
+			if (OSBitsInformation != OSBitsInfo.None)
 			{
 				CGenUtils.SetPrivateProfileStr("FileSettings", "OSBits", OSBitsInformation.ToString(), TxtFilespec);
 			}
@@ -426,8 +426,8 @@ namespace InstallersNS
 				if(returnval == ERROR_MORE_DATA)
 				{
 					//resize the StringBuilder to it's required size
-					Values = new StringBuilder(dwchValueBuf+1);
-					// Second call uses the size reported by the first; the extra character leaves
+					Values = new StringBuilder(++dwchValueBuf);
+					// Second call passes the size reported by the first plus one: the extra character leaves
 					// room for the terminating null that the Windows Installer call writes.
 					returnval = CNativeMethods.MsiExtractPatchXMLData(Filespec, cchValueSize, Values, ref dwchValueBuf);
 					if(returnval == ERROR_SUCCESS)

@@ -1,6 +1,5 @@
 using LocalStrNS;
 using GlobalConstantsNS;
-using PlatformInfoNS;
 using InstalledMSIProductsNS;
 
 namespace InstallersNS

@@ -120,8 +120,8 @@ namespace LicenseAgreementDlgNS
            // Do not localize this argument.
            EULAFilepec = CStartup.GetRequiredXMLFilepec("SwWarr.xml");
 
-           // use different license for Liberty
-            if (SetupInit.MediaType == MediaType.Liberty)
+           // use different license for library media
+            if (SetupInit.MediaType == CGlobalConsts.SetupType.LibraryOnly)
             {
                // Do not localize this argument.
                EULAFilepec = CStartup.GetRequiredXMLFilepec("LibLic.xml");

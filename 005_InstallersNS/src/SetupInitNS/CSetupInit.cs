@@ -11,18 +11,13 @@ using System.Threading;
 using System.Reflection;
 using Microsoft.Win32;
 using LocalStrNS;
-using ConfigParamsIO;
 using GeneralUtilsNS;
 using InstallersNS;
 using GlobalConstantsNS;
-using SetupUtilsNS;
 using AppExceptionsNS;
-using ResourceMgrUtilNS;
 using System.Xml;
 using BackgroundWinNS;
 using SetupNS;
-using aplScriptNS;
-using DotNetCommonInfoNS;
 
 
 namespace SetupInitNS

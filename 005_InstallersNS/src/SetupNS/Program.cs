@@ -315,7 +315,7 @@ namespace SetupNS {
 					MessageBox.Show(null, msg.ToString(), AppProductName, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessBoxOptions);
 			}
 
-			CBackgroundWin.RestoreWisRestoreCheckpointing();
+			CBackgroundWin.RestoreWISRestoreCheckpointing();
 
 			// Exit code 1 means a UI thread exception; the domain handler sets 2. Main returns
 			// whatever value is set last.
@@ -371,7 +371,7 @@ namespace SetupNS {
 					MessageBox.Show(null, msg.ToString(), AppProductName, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessBoxOptions);
 			}
 
-			CBackgroundWin.RestoreWisRestoreCheckpointing();
+			CBackgroundWin.RestoreWISRestoreCheckpointing();
 
 			ExitCode = 2;
 			Application.Exit();

@@ -70,9 +70,9 @@ namespace SetupNS.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static System.Drawing.Bitmap ThermoFisherStartupSplash {
+        internal static System.Drawing.Bitmap BrimerelFisherStartupSplash {
             get {
-                object obj = ResourceManager.GetObject("ThermoFisherStartupSplash", resourceCulture);
+                object obj = ResourceManager.GetObject("BrimerelFisherStartupSplash", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -80,9 +80,9 @@ namespace SetupNS.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static System.Drawing.Bitmap BraroTecLogo {
+        internal static System.Drawing.Bitmap BrimerelScientificLogo {
             get {
-                object obj = ResourceManager.GetObject("BraroTecLogo", resourceCulture);
+                object obj = ResourceManager.GetObject("BrimerelScientificLogo", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -94,6 +94,34 @@ namespace SetupNS.Properties {
             get {
                 object obj = ResourceManager.GetObject("x3t", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap help {
+            get {
+                object obj = ResourceManager.GetObject("help", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Help.
+        /// </summary>
+        internal static string HelpDlgTitle {
+            get {
+                return ResourceManager.GetString("HelpDlgTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        internal static string Ok {
+            get {
+                return ResourceManager.GetString("Ok", resourceCulture);
             }
         }
     }

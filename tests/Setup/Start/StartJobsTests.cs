@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using BackgroundWinNS;
+using MinRequirementsDlgNS;
+using Microsoft.Win32;
+using Xunit;
+
+namespace SuiteTests.Setup.Start
+{
+    /// <summary>
+    /// The start jobs of Setup (S1, S2), each run from CStartup.Main on the sample media.
+    /// </summary>
+    public class StartJobsTests
+    {
+        /// <summary>
+        /// The test media holds no msiexec.exe, whose file version Setup reads as the Windows Installer version, so
+        /// it asks for none.
+        /// </summary>
+        internal static void AskNoWindowsInstallerVersion(SetupSession session)
+        {
+            string info = session.MediaFile("setupinfo.xml");
+            File.WriteAllText(info, File.ReadAllText(info).Replace("<WIS MAJOR=\"4\" MINOR=\"5\">", "<WIS MAJOR=\"0\" MINOR=\"0\">"));
+        }
+
+        [Fact]
+        public void S1_BackgroundWindowShowsItsStatusBarAndDiscoversTheMedia()
+        {
+            using (SetupSession session = new SetupSession())
+            {
+                AskNoWindowsInstallerVersion(session);
+                // AutoExit leaves after discovery and writes what it would have shown to MediaCfgErrors.log.
+                session.SetValue(Registry.CurrentUser, @"Software\Brimerel\Setup", "AutoExit", 1);
+                string log = Path.Combine(Path.GetTempPath(), "MediaCfgErrors.log");
+                bool statusBarShown = false;
+
+                int code = session.Run(form =>
+                {
+                    CBackgroundWin back = form as CBackgroundWin;
+                    if (back != null)
+                        statusBarShown = back.Controls.Contains(back.StatusProgressBar) && back.StatusProgressBar.Visible;
+                });
+
+                Assert.True(statusBarShown);
+                // The sample media holds no installers: discovery ends with "nothing found", exit code 3.
+                Assert.Equal(3, code);
+                // Setup empties its logs when it starts.
+                Assert.Contains("No products to install were found on this media.", File.ReadAllText(log));
+            }
+        }
+
+        [Fact]
+        public void S2_TooOldWindowsIsListedAndExitLeavesWithCode3()
+        {
+            using (SetupSession session = new SetupSession())
+            {
+                AskNoWindowsInstallerVersion(session);
+                // Windows Vista (6.0) through the kernel32 stand-in; the media lists Windows 7 and 10.
+                Environment.SetEnvironmentVariable("WINDOWS_VERSION", "6.0.6002");
+                bool[] shown = null;
+                string osList = null;
+                try
+                {
+                    int code = session.Run(form =>
+                    {
+                        CMinRequirementsDlg dlg = form as CMinRequirementsDlg;
+                        if (dlg == null)
+                            return;
+                        shown = new[] { SetupSession.Field<bool>(dlg, "m_OSIsOk"), SetupSession.Field<bool>(dlg, "m_AdminIsOk"),
+                            SetupSession.Field<bool>(dlg, "m_WISIsOk") };
+                        osList = dlg.Controls.Find("rtbOSLst", true)[0].Text;
+                        SetupSession.Click(dlg, "btnExit");
+                    });
+
+                    Assert.Equal(new[] { false, true, true }, shown);
+                    Assert.Contains("Windows 7", osList);
+                    Assert.Contains("Windows 10", osList);
+                    Assert.Equal(3, code);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("WINDOWS_VERSION", null);
+                }
+            }
+        }
+    }
+}
