@@ -71,15 +71,6 @@ static void ini_insert(ini_t *ini, int at, char *text)
     ini->n++;
 }
 
-static void ini_remove(ini_t *ini, int from, int to)
-{
-    int i;
-    for (i = from; i < to; i++)
-        free(ini->line[i]);
-    memmove(ini->line + from, ini->line + to, (ini->n - to) * sizeof(char *));
-    ini->n -= to - from;
-}
-
 /* The trimmed text between s and end: *len set, start returned. */
 static const char *trim(const char *s, const char *end, size_t *len)
 {
@@ -163,59 +154,20 @@ static unsigned int copy_out(char *buf, unsigned int size, const char *s, size_t
     return len;
 }
 
-/* Copies names, each ending in a null, followed by one more null. */
-static unsigned int list_out(char *buf, unsigned int size, const char *names, size_t total)
-{
-    if (total + 1 <= size) {
-        memcpy(buf, names, total);
-        buf[total] = 0;
-        return total;
-    }
-    if (size < 2) {
-        buf[0] = 0;
-        return 0;
-    }
-    memcpy(buf, names, size - 2);
-    buf[size - 2] = 0;
-    buf[size - 1] = 0;
-    return size - 2;
-}
-
-/* Reads the value of key in section app into ret; the default when the key is absent. With a null
- * key, the key names of the section; with a null section, the section names. Returns the number
- * of characters copied, not counting the terminating null. */
+/* Reads the value of key in section app into ret; the default when the key is absent. Returns the
+ * number of characters copied, not counting the terminating null. */
 unsigned int GetPrivateProfileString(const char *app, const char *key, const char *def,
                                      char *ret, unsigned int size, const char *file)
 {
     ini_t ini;
-    size_t len, total = 0;
+    size_t len;
     const char *s;
-    char *names = NULL;
     unsigned int copied;
-    int sec, k, i, end;
+    int sec, k;
 
     if (!ret || size == 0)
         return 0;
     ini_load(&ini, file);
-    if (!app || !key) {
-        sec = app ? find_section(&ini, app) : -1;
-        end = app ? (sec < 0 ? sec : section_end(&ini, sec)) : ini.n;
-        names = malloc(1);
-        for (i = sec + 1; i < end; i++) {
-            s = app ? key_name(ini.line[i], &len) : section_name(ini.line[i], &len);
-            if (!s)
-                continue;
-            names = realloc(names, total + len + 1);
-            memcpy(names + total, s, len);
-            names[total + len] = 0;
-            total += len + 1;
-        }
-        copied = list_out(ret, size, names, total);
-        free(names);
-        ini_free(&ini);
-        return copied;
-    }
-
     sec = find_section(&ini, app);
     k = sec < 0 ? -1 : find_key(&ini, sec, key);
     if (k < 0) {
@@ -236,32 +188,18 @@ unsigned int GetPrivateProfileString(const char *app, const char *key, const cha
     return copied;
 }
 
-/* Sets key in section app to value, adding the file, section or key as needed. A null value
- * removes the key, a null key the whole section. Returns nonzero on success. */
+/* Sets key in section app to value, adding the file, section or key as needed. Returns nonzero on
+ * success. */
 int WritePrivateProfileString(const char *app, const char *key, const char *value, const char *file)
 {
     ini_t ini;
     size_t len;
     const char *name;
     char *text;
-    int sec, k, at, ok = 1;
+    int sec, k, at, ok;
 
-    if (!app || !file)
-        return 0;
     ini_load(&ini, file);
     sec = find_section(&ini, app);
-    if (!key || !value) {
-        k = (sec < 0 || !key) ? -1 : find_key(&ini, sec, key);
-        if (!key && sec >= 0)
-            ini_remove(&ini, sec, section_end(&ini, sec));
-        else if (k >= 0)
-            ini_remove(&ini, k, k + 1);
-        if (sec >= 0 && (!key || k >= 0))
-            ok = ini_save(&ini, file);
-        ini_free(&ini);
-        return ok;
-    }
-
     if (sec < 0) {
         if (asprintf(&text, "[%s]", app) < 0)
             return 0;
