@@ -1,7 +1,7 @@
 /* Stand-in for kernel32's private profile functions GetPrivateProfileString and
  * WritePrivateProfileString (ANSI, strings as UTF-8 char*): reads and writes real INI files.
- * A path in Windows form has its backslashes taken as '/'. Section and key names match without
- * regard to case; values are read with surrounding blanks and one pair of enclosing quotes removed;
+ * A path in Windows form has its backslashes taken as '/' and its folders matched ignoring case.
+ * Section and key names match without regard to case; values are read with surrounding blanks and one pair of enclosing quotes removed;
  * lines starting with ';' are comments. A write keeps every other line of the file as it was. */
 #define _GNU_SOURCE
 #include <stdio.h>
@@ -12,12 +12,12 @@
 
 typedef struct { char **line; int n; } ini_t;
 
+int resolve_path(const char *In, char *Out, size_t Size);   /* sysinfo.c */
+
 static char *unix_path(const char *path)
 {
-    char *p = strdup(path), *c;
-    for (c = p; *c; c++)
-        if (*c == '\\')
-            *c = '/';
+    char *p = malloc(4096);
+    resolve_path(path, p, 4096);
     return p;
 }
 

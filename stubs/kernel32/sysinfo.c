@@ -87,8 +87,8 @@ void *GetProcAddress(void *Module, const char *ProcName)
 	return dlsym(Module, ProcName);
 }
 
-/* Backslashes become slashes and each missing component is looked up ignoring case. */
-static int resolve_path(const char *In, char *Out, size_t Size)
+/* Backslashes become slashes and each missing component is looked up ignoring case (profile.c too). */
+int resolve_path(const char *In, char *Out, size_t Size)
 {
 	char tmp[4096], *comp, *save = NULL;
 	struct stat st;

@@ -10,7 +10,9 @@
 #   40_alphafix/alphafix.msp      a patch of Alpha 2.0.0 to 2.0.1, with its valbeza_alphafix.tpi
 #   WIS/windowsinstaller-kb893803-v2-x86.exe   the Windows Installer update stand-in
 #   SamplePlugIn.dll             the sample plug-in (stubs/plugin, compiled with mcs; NO_PLUGIN=1 leaves it out)
-#   msiexec.exe                  the msiexec stand-in (stubs/msiexec, built by dotnet build), see below
+#   msiexec.exe                  the msiexec stand-in (stubs/msiexec, built by dotnet build; Setup starts it and
+#                                reads its version from the current folder, so Setup is started from DEST)
+# DRIVER=1 adds 50_driver (Sample Driver 4.0.0, a .txt descriptor of Type=driver) for the driver media comparison.
 # DELTA_EXITCODE=3010 (or 1602 ...) makes Delta's msiexec end with that code (its MSI Properties property).
 # and DEST-old/alpha.msi, Sample Alpha 1.0.0, to install first (msiexec.exe /i) so that 2.0.0 upgrades it.
 set -e
@@ -86,6 +88,13 @@ msibuild "$DEST/40_alphafix/alphafix.msp" -s 'Sample Alpha Fix' Brimerel '{A1A1A
 msibuild "$DEST/40_alphafix/alphafix.msp" -i "$tmp/TargetProduct.idt"
 rm -rf "$tmp"
 printf '[FileSettings]\r\nProductName=Sample Alpha Fix\r\nMSIProductName=Sample Alpha\r\nPriorityOrder=1\r\nTargetProductType=Normal\r\n' > "$DEST/40_alphafix/valbeza_alphafix.tpi"
+
+if [ -n "$DRIVER" ]; then
+	mkdir -p "$DEST/50_driver"
+	package "$DEST/50_driver/driver.msi" '{F6F6F6F6-0000-4000-8000-000000000001}' 'Sample Driver' 4.0.0 '{F6F6F6F6-0000-4000-8000-0000000000FF}'
+	upgrade "$DEST/50_driver/driver.msi" '{F6F6F6F6-0000-4000-8000-0000000000FF}' 1.0.0 4.0.0 256 OLDDRIVERFOUND
+	printf '[FileSettings]\r\nProductName=Sample Driver\r\nPriorityOrder=4\r\nType=driver\r\nProductDir=50_driver\r\nInstallName=driver.msi\r\nVer=4.0.0\r\nUpgradeCode={F6F6F6F6-0000-4000-8000-0000000000FF}\r\nProductCode={F6F6F6F6-0000-4000-8000-000000000001}\r\n' > "$DEST/50_driver/driver.txt"
+fi
 
 mkdir -p "$DEST/WIS"
 cp "$HERE/windowsinstaller.exe" "$DEST/WIS/windowsinstaller-kb893803-v2-x86.exe"

@@ -1444,7 +1444,11 @@ namespace BackgroundWinNS
 				return;
 			}
 
-			CallProgramExit(3);
+			// A cancelled wizard has already left with the user-abort code; keep it.
+			if (CStartup.ExitCode != CGlobalConsts.EXITERROR_INSTALLATIONERROR_USERABORT)
+			{
+				CallProgramExit(3);
+			}
 		}
 
 

@@ -29,6 +29,10 @@ namespace ClosingDlgNS
 			InitializeComponent();
 
 			m_ShortFormat = ShortFormat;
+			if (m_ShortFormat)
+			{
+				lblInfo.Height = (int) (lblInfo.Height / 2.0);
+			}
 
 			LastControl = lblInfo;
 
@@ -90,10 +94,6 @@ namespace ClosingDlgNS
 			this.SuspendLayout ();
 			SetFormLayout ();
 
-			if (m_ShortFormat)
-			{
-				lblInfo.Height = (int) (lblInfo.Height / 2.0);
-			}
 			if (CSetupInit.IsSpecialSmallResolution (this))
 			{
                 this.Height = lblInfo.Bottom + (4 * CancelBtn.Height);
