@@ -533,9 +533,11 @@ namespace GeneralUtilsNS
         {
             string winFolder = @"C:\Windows\";
             // Uses the parent of the system folder; where the platform names no system folder
-            // (Mono on Linux), the fixed path assigned above stays.
+            // (Mono on Linux), the windir environment variable, which Windows itself sets.
             if (Environment.SystemDirectory.Length > 0)
                 winFolder = FixPath(System.IO.Directory.GetParent(Environment.SystemDirectory).FullName);
+            else if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("windir")))
+                winFolder = FixPath(Environment.GetEnvironmentVariable("windir"));
             return winFolder;
         }
 

@@ -333,8 +333,7 @@ public class CNormalInstallersCollection : CBaseInstallersCollection, ICloneable
 
     public bool AllTopLevelInstallersHidden()
     {
-        // An empty collection counts as all hidden.
-        bool RetVal = true;
+        bool RetVal = List.Count > 0;
 
         foreach (CNormalInstaller Installer in List)
         {
@@ -917,7 +916,7 @@ public class CNormalInstallersCollection : CBaseInstallersCollection, ICloneable
                 // allowed to run, whether or not it is selected.
                 if (BackWindow.AllPatchInstallersCollection.Count > 0)
                 {
-                    if (BackWindow.SafePatchIsInCollection(CurrPatch) && CurrPatch.IsSelected)
+                    if (!BackWindow.SafePatchIsInCollection(CurrPatch) && CurrPatch.IsSelected)
                     {
                         RetBool = true;
                     }

@@ -168,6 +168,23 @@ namespace SuiteTests.Setup.Install
         }
 
         [Fact]
+        public void R2_UpgradeMediaUpgradesOnlyWhatIsInstalledAndLogsItInTheWindowsFolder()
+        {
+            using (InstallMedia media = new InstallMedia())
+            {
+                media.Session.SetMedia("INSTALLERS=\"101\">202");
+                media.PreInstall(Path.Combine(media.Session.Media + "-old", "alpha.msi"));
+
+                Outcome run = Install(media);
+
+                Assert.Equal(0, run.Code);
+                Assert.Equal("2.0.1", Version(media, Alpha));
+                Assert.Null(Version(media, Beta));
+                Assert.Contains("Sample Alpha - ", File.ReadAllText(Path.Combine(media.State, "DRANONOUpdate.log")));
+            }
+        }
+
+        [Fact]
         public void R3_ChildInstallerWaitsForItsParentsSuccess()
         {
             using (InstallMedia media = new InstallMedia())
@@ -208,6 +225,25 @@ namespace SuiteTests.Setup.Install
                 Assert.Contains(media.Installed(), r => r[0] == "X" && r[1] == AlphaFix && r[2] == Alpha);
                 Assert.Equal(new[] { "Sample Alpha Fix" },
                     CSuccessfulPatchesCollection.GetInstance().Cast<CPatchInstaller>().Select(p => p.UIProductName));
+            }
+        }
+
+        [Fact]
+        public void R4_PatchOnlyMediaAppliesItsPatchToTheInstalledTarget()
+        {
+            using (InstallMedia media = new InstallMedia())
+            {
+                media.Session.SetMedia("INSTALLERS=\"104\">201");
+                media.PreInstall(Path.Combine(media.Session.Media, "10_alpha", "alpha.msi"));
+                // the customer's details an earlier installation left; patch-only media do not ask for them
+                media.Session.SetValue(Registry.CurrentUser, @"Software\Veltara Instrument\Setup", "Licensee", "Test User");
+                media.Session.SetValue(Registry.CurrentUser, @"Software\Veltara Instrument\Setup", "Company", "Test Co");
+
+                Outcome run = Install(media);
+
+                Assert.Equal(0, run.Code);
+                Assert.Equal("2.0.1", Version(media, Alpha));
+                Assert.Contains(media.Installed(), r => r[0] == "X" && r[1] == AlphaFix && r[2] == Alpha);
             }
         }
 

@@ -31,6 +31,7 @@ namespace SuiteTests.Setup.Install
             SetEnv("MSI_PRODUCTS_LIST", Path.Combine(State, "products.txt"));
             SetEnv("EXITCODE_DIR", Path.Combine(State, "exitcodes"));
             SetEnv("EXITWINDOWS_LOG", Path.Combine(State, "exitwindows.log"));
+            SetEnv("windir", State);
             Environment.CurrentDirectory = Session.Media;
             Session.SetValue(Registry.CurrentUser, @"Software\Brimerel\Setup", "LogInstallersInfo", 1);
             Session.SetValue(Registry.CurrentUser, @"Software\Brimerel\Setup", "LogRunTimeInfo", 1);

@@ -55,6 +55,15 @@ namespace SuiteTests.Setup.Start
         }
 
         /// <summary>
+        /// Rewrites the MEDIA element of the media's setupinfo.xml (e.g. INSTALLERS="102">201).
+        /// </summary>
+        public void SetMedia(string installersAndMode)
+        {
+            string info = MediaFile("setupinfo.xml");
+            File.WriteAllText(info, File.ReadAllText(info).Replace("INSTALLERS=\"101\">201", installersAndMode));
+        }
+
+        /// <summary>
         /// Sets (or with null deletes) a registry value for this session only.
         /// </summary>
         public void SetValue(RegistryKey root, string keyName, string valueName, object value)

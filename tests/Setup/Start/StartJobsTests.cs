@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using BackgroundWinNS;
@@ -49,6 +50,11 @@ namespace SuiteTests.Setup.Start
             }
         }
 
+        private static Color Mark(Form dlg, string pictureBox)
+        {
+            return ((Bitmap)((PictureBox)dlg.Controls.Find(pictureBox, true)[0]).Image).GetPixel(8, 8);
+        }
+
         [Fact]
         public void S2_TooOldWindowsIsListedAndExitLeavesWithCode3()
         {
@@ -59,6 +65,7 @@ namespace SuiteTests.Setup.Start
                 Environment.SetEnvironmentVariable("WINDOWS_VERSION", "6.0.6002");
                 bool[] shown = null;
                 string osList = null;
+                Color[] marks = null;
                 try
                 {
                     int code = session.Run(form =>
@@ -69,10 +76,14 @@ namespace SuiteTests.Setup.Start
                         shown = new[] { SetupSession.Field<bool>(dlg, "m_OSIsOk"), SetupSession.Field<bool>(dlg, "m_AdminIsOk"),
                             SetupSession.Field<bool>(dlg, "m_WISIsOk") };
                         osList = dlg.Controls.Find("rtbOSLst", true)[0].Text;
+                        marks = new[] { Mark(dlg, "pbOS"), Mark(dlg, "pbAdmin"), Mark(dlg, "pbWIS") };
                         SetupSession.Click(dlg, "btnExit");
                     });
 
                     Assert.Equal(new[] { false, true, true }, shown);
+                    // the failed requirement's mark (a cross) is not the passed ones' (a check)
+                    Assert.NotEqual(marks[1], marks[0]);
+                    Assert.Equal(marks[1], marks[2]);
                     Assert.Contains("Windows 7", osList);
                     Assert.Contains("Windows 10", osList);
                     Assert.Equal(3, code);

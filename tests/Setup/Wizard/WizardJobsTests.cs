@@ -252,10 +252,9 @@ namespace SuiteTests.Setup.Wizard
                     else if (form is CCustomSetupDlg)
                     {
                         CheckedListBox list = Ctl<CheckedListBox>(form, "clbProducts");
+                        // the media's main product: its install folders go to the registry
                         product = list.Items[0].ToString();
                         list.SetItemChecked(0, true);
-                        // A key product: its install folders go to the registry.
-                        all.Cast<CNormalInstaller>().First(i => i.UIProductName == product).IsKeyProduct = true;
                         SetupSession.Field<CPathField[]>(form, "m_PathFields")[0].FieldValue = programFolder;
                         Ctl<Button>(form, "btnNext").PerformClick();
                     }
@@ -287,6 +286,7 @@ namespace SuiteTests.Setup.Wizard
                         AnswerBox(form, messages);
                 });
 
+                Assert.Equal("Sample Alpha", product);
                 Assert.Equal(new[] { product }, listed);
                 Assert.Contains(product + "\t", copied);
                 Assert.True(stayed);
@@ -336,8 +336,7 @@ namespace SuiteTests.Setup.Wizard
         {
             using (SetupSession session = new SetupSession())
             {
-                string info = session.MediaFile("setupinfo.xml");
-                File.WriteAllText(info, File.ReadAllText(info).Replace("INSTALLERS=\"101\">201", mediaAndMode));
+                session.SetMedia(mediaAndMode);
                 Assert.Equal(screens, string.Join(" ", InMediaFolder(session, WizardScreens)));
             }
         }

@@ -33,15 +33,6 @@ namespace SuiteTests.Setup.Wizard
                 Session.SetValue(Registry.LocalMachine, SetupKey, value, null);
         }
 
-        /// <summary>
-        /// Rewrites the MEDIA element of the media's setupinfo.xml (e.g. INSTALLERS="102">201).
-        /// </summary>
-        public void SetMedia(string installersAndMode)
-        {
-            string info = Session.MediaFile("setupinfo.xml");
-            File.WriteAllText(info, File.ReadAllText(info).Replace("INSTALLERS=\"101\">201", installersAndMode));
-        }
-
         public static T Ctl<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
