@@ -1,9 +1,10 @@
 /* Stand-in for kernel32's WaitForSingleObject, GetExitCodeProcess and CloseHandle as Setup uses them:
- * on the process handles Mono hands out (Process.Handle: a Mono handle, signalled once Mono has waited
- * for the process, whose data starts with the pid, a child flag and the exit status) and on the token
- * handles of the advapi32 stand-in. A process is waited on until it is gone; unless Mono has its exit
- * status, its exit code is the one the stand-in programs (msiexec, the Windows Installer update) leave in
- * EXITCODE_DIR/<pid> (default ~/.mono/exitcodes), as Linux keeps none for a process once reaped. */
+ * on the process handles Mono hands out (Process.Handle: a Mono handle whose data starts with the pid) and
+ * on the token handles of the advapi32 stand-in. A process is waited on until it is gone (the handle's
+ * signalled flag is not read: it was seen set while the process still ran); its exit code is the one the
+ * stand-in programs (msiexec, the Windows Installer update) leave in EXITCODE_DIR/<pid> (default
+ * ~/.mono/exitcodes), as Linux keeps none for a process once reaped. A wait leaves EXITCODE_DIR/<pid>.waited,
+ * which tells a stand-in program that its watcher holds its handle. */
 #define _GNU_SOURCE
 #include <stdio.h>
 #include <stdlib.h>
@@ -27,7 +28,7 @@ typedef struct {
 	int in_use;
 	pthread_mutex_t signal_mutex;
 	pthread_cond_t signal_cond;
-	int *specific; /* pid, child, exitstatus */
+	int *specific; /* pid, ... */
 } MonoHandle;
 
 static MonoHandle *as_process(void *Handle)
@@ -38,26 +39,39 @@ static MonoHandle *as_process(void *Handle)
 	return h;
 }
 
-/* A process is gone when it no longer exists or is a zombie. */
+static int no_such_process(int Pid)
+{
+	return kill(Pid, 0) != 0 && errno == ESRCH;
+}
+
+/* A process is gone when it no longer exists or is a zombie. When its state cannot be read, it is asked
+ * again whether it exists: it may have been reaped meanwhile, or the read was interrupted. */
 static int process_gone(int Pid)
 {
 	char path[64], buf[512], *p;
 	FILE *f;
-	if (kill(Pid, 0) != 0 && errno == ESRCH)
+	if (no_such_process(Pid))
 		return 1;
 	snprintf(path, sizeof path, "/proc/%d/stat", Pid);
 	f = fopen(path, "r");
 	if (!f)
-		return 1;
+		return no_such_process(Pid);
 	p = fgets(buf, sizeof buf, f);
 	fclose(f);
-	p = p ? strrchr(buf, ')') : NULL;
+	if (!p)
+		return no_such_process(Pid);
+	p = strrchr(buf, ')');
 	return p && p[1] == ' ' && p[2] == 'Z';
 }
 
-static int is_done(MonoHandle *H)
+/* EXITCODE_DIR/<pid><suffix> */
+static void code_path(char *Path, size_t Size, int Pid, const char *Suffix)
 {
-	return H->signalled || process_gone(H->specific[0]);
+	const char *dir = getenv("EXITCODE_DIR");
+	if (dir && *dir)
+		snprintf(Path, Size, "%s/%d%s", dir, Pid, Suffix);
+	else
+		snprintf(Path, Size, "%s/.mono/exitcodes/%d%s", getenv("HOME") ? getenv("HOME") : ".", Pid, Suffix);
 }
 
 unsigned WaitForSingleObject(void *Handle, unsigned Milliseconds)
@@ -65,9 +79,15 @@ unsigned WaitForSingleObject(void *Handle, unsigned Milliseconds)
 	MonoHandle *h = as_process(Handle);
 	struct timespec step = { 0, 20 * 1000000 };
 	unsigned waited = 0;
+	char path[4096];
+	FILE *f;
 	if (!h)
 		return WAIT_FAILED;
-	while (!is_done(h)) {
+	code_path(path, sizeof path, h->specific[0], ".waited");
+	f = fopen(path, "w");
+	if (f)
+		fclose(f);
+	while (!process_gone(h->specific[0])) {
 		if (Milliseconds != 0xFFFFFFFFu && waited >= Milliseconds)
 			return WAIT_TIMEOUT;
 		nanosleep(&step, NULL);
@@ -80,23 +100,15 @@ int GetExitCodeProcess(void *Handle, int *ExitCode)
 {
 	MonoHandle *h = as_process(Handle);
 	char path[4096];
-	const char *dir = getenv("EXITCODE_DIR");
 	FILE *f;
 	int ok;
 	if (!h || !ExitCode)
 		return 0;
-	if (!is_done(h)) {
+	if (!process_gone(h->specific[0])) {
 		*ExitCode = STILL_ACTIVE;
 		return 1;
 	}
-	if (h->signalled) {
-		*ExitCode = h->specific[2];
-		return 1;
-	}
-	if (dir && *dir)
-		snprintf(path, sizeof path, "%s/%d", dir, h->specific[0]);
-	else
-		snprintf(path, sizeof path, "%s/.mono/exitcodes/%d", getenv("HOME") ? getenv("HOME") : ".", h->specific[0]);
+	code_path(path, sizeof path, h->specific[0], "");
 	f = fopen(path, "r");
 	if (!f)
 		return 0;

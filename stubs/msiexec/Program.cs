@@ -11,8 +11,9 @@
 // /l*v log (any /l form)                 writes what it did to the log
 // It ends with 0, or with the code the property STANDIN_EXITCODE asks for (command line first, then the
 // package's Property table), e.g. 3010 (done, restart needed: recorded) or 1602 (cancelled: nothing recorded).
-// While it works it holds a hidden X11 window of class MsiHiddenWindow carrying its pid, as msiexec does,
-// and it leaves its exit code in EXITCODE_DIR/<pid> (default ~/.mono/exitcodes) for the kernel32 stand-in.
+// It leaves its exit code in EXITCODE_DIR/<pid> (default ~/.mono/exitcodes) for the kernel32 stand-in, and then
+// holds a hidden X11 window of class MsiHiddenWindow carrying its pid for a moment, as msiexec does while it works;
+// with STANDIN_WATCHED=1 (set by the setup.exe stand-in) until the watcher of that window waits on the process.
 // Its file version is the Windows Installer version it stands for.
 using System;
 using System.Collections.Generic;
@@ -97,6 +98,17 @@ namespace MsiExecStandIn
 				}
 			}
 
+			// the exit code is left in EXITCODE_DIR/<pid>; what an earlier process of this pid left there is removed first
+			string ExitDir = Environment.GetEnvironmentVariable("EXITCODE_DIR");
+			if (string.IsNullOrEmpty(ExitDir))
+			{
+				ExitDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono", "exitcodes");
+			}
+			Directory.CreateDirectory(ExitDir);
+			string ExitFile = Path.Combine(ExitDir, Process.GetCurrentProcess().Id.ToString());
+			File.Delete(ExitFile);
+			File.Delete(ExitFile + ".waited");
+
 			StringBuilder Lines = new StringBuilder("msiexec " + string.Join(" ", Args) + "\n");
 			string ListFile = StateFile("MSI_PRODUCTS_LIST", Path.Combine("msi", "products.txt"));
 			List<string[]> Rows = ReadList(ListFile);
@@ -179,16 +191,6 @@ namespace MsiExecStandIn
 				Code = 1639;
 			}
 
-			IntPtr Display = Action != null ? HiddenWindow() : IntPtr.Zero;
-			// the work shows for a moment, long enough for a watcher polling for the window (every 100 ms) to see it;
-			// the window goes when the work is done
-			Thread.Sleep(600);
-			if (Display != IntPtr.Zero)
-			{
-				XDestroyWindow(Display, m_Window);
-				XSync(Display, false);
-				XCloseDisplay(Display);
-			}
 			if (Code == 0 || Code == 1641 || Code == 3010)
 			{
 				WriteList(ListFile, Rows);
@@ -199,13 +201,24 @@ namespace MsiExecStandIn
 				string LogPath = Log.Replace('\\', '/');
 				File.AppendAllText(Path.Combine(Resolve(Path.GetDirectoryName(LogPath)), Path.GetFileName(LogPath)), Lines.ToString());
 			}
-			string ExitDir = Environment.GetEnvironmentVariable("EXITCODE_DIR");
-			if (string.IsNullOrEmpty(ExitDir))
+			File.WriteAllText(ExitFile, Code + "\n");
+
+			// the work done, its window shows for a moment, long enough for a watcher polling for it (every 100 ms) to
+			// see it; when the caller of a setup.exe watches it (STANDIN_WATCHED=1), it stays until the watcher waits on
+			// this process (the kernel32 stand-in then leaves <exit code file>.waited), for at most 30 s
+			IntPtr Display = Action != null ? HiddenWindow() : IntPtr.Zero;
+			Thread.Sleep(600);
+			for (int Waited = 0; Display != IntPtr.Zero && Environment.GetEnvironmentVariable("STANDIN_WATCHED") == "1" && Waited < 30000 && !File.Exists(ExitFile + ".waited"); Waited += 20)
 			{
-				ExitDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono", "exitcodes");
+				Thread.Sleep(20);
 			}
-			Directory.CreateDirectory(ExitDir);
-			File.WriteAllText(Path.Combine(ExitDir, Process.GetCurrentProcess().Id.ToString()), Code + "\n");
+			File.Delete(ExitFile + ".waited");
+			if (Display != IntPtr.Zero)
+			{
+				XDestroyWindow(Display, m_Window);
+				XSync(Display, false);
+				XCloseDisplay(Display);
+			}
 			return Code;
 		}
 
@@ -383,12 +396,13 @@ namespace MsiExecStandIn
 					return Dpy;
 				}
 				UIntPtr Win = m_Window = XCreateSimpleWindow(Dpy, XDefaultRootWindow(Dpy), 0, 0, 1, 1, 0, UIntPtr.Zero, UIntPtr.Zero);
+				// its pid first: a watcher finds the window by its class and then reads the pid
+				UIntPtr Pid = new UIntPtr((uint)Process.GetCurrentProcess().Id);
+				XChangeProperty(Dpy, Win, XInternAtom(Dpy, "_NET_WM_PID", false), new UIntPtr(6), 32, 0, ref Pid, 1); // XA_CARDINAL
 				XClassHint Hint = new XClassHint();
 				Hint.ResName = "msiexec";
 				Hint.ResClass = "MsiHiddenWindow";
 				XSetClassHint(Dpy, Win, ref Hint);
-				UIntPtr Pid = new UIntPtr((uint)Process.GetCurrentProcess().Id);
-				XChangeProperty(Dpy, Win, XInternAtom(Dpy, "_NET_WM_PID", false), new UIntPtr(6), 32, 0, ref Pid, 1); // XA_CARDINAL
 				XFlush(Dpy);
 				return Dpy;
 			}
