@@ -44,9 +44,9 @@ static int no_such_process(int Pid)
 	return kill(Pid, 0) != 0 && errno == ESRCH;
 }
 
-/* A process is gone when it no longer exists or is a zombie. When its state cannot be read, it is asked
+/* A process has ended when it no longer exists or is a zombie. When its state cannot be read, it is asked
  * again whether it exists: it may have been reaped meanwhile, or the read was interrupted. */
-static int process_gone(int Pid)
+static int process_ended(int Pid)
 {
 	char path[64], buf[512], *p;
 	FILE *f;
@@ -62,6 +62,15 @@ static int process_gone(int Pid)
 		return no_such_process(Pid);
 	p = strrchr(buf, ')');
 	return p && p[1] == ' ' && p[2] == 'Z';
+}
+
+/* A process seen ended stays gone: while a process ended, its state was seen to look alive again for a moment. */
+static int process_gone(int Pid)
+{
+	static volatile int gone_pid;
+	if (Pid != gone_pid && process_ended(Pid))
+		gone_pid = Pid;
+	return Pid == gone_pid;
 }
 
 /* EXITCODE_DIR/<pid><suffix> */

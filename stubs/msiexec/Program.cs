@@ -13,7 +13,7 @@
 // package's Property table), e.g. 3010 (done, restart needed: recorded) or 1602 (cancelled: nothing recorded).
 // It leaves its exit code in EXITCODE_DIR/<pid> (default ~/.mono/exitcodes) for the kernel32 stand-in, and then
 // holds a hidden X11 window of class MsiHiddenWindow carrying its pid for a moment, as msiexec does while it works;
-// with STANDIN_WATCHED=1 (set by the setup.exe stand-in) until the watcher of that window waits on the process.
+// once a watcher has found that window, until the watcher waits on the process.
 // Its file version is the Windows Installer version it stands for.
 using System;
 using System.Collections.Generic;
@@ -65,6 +65,10 @@ namespace MsiExecStandIn
 		private static extern int XDestroyWindow(IntPtr Dpy, UIntPtr Win);
 		[DllImport("libX11.so.6")]
 		private static extern int XSync(IntPtr Dpy, bool Discard);
+		[DllImport("libX11.so.6")]
+		private static extern int XGrabServer(IntPtr Dpy);
+		[DllImport("libX11.so.6")]
+		private static extern int XUngrabServer(IntPtr Dpy);
 
 		private static UIntPtr m_Window;
 
@@ -107,6 +111,7 @@ namespace MsiExecStandIn
 			Directory.CreateDirectory(ExitDir);
 			string ExitFile = Path.Combine(ExitDir, Process.GetCurrentProcess().Id.ToString());
 			File.Delete(ExitFile);
+			File.Delete(ExitFile + ".found");
 			File.Delete(ExitFile + ".waited");
 
 			StringBuilder Lines = new StringBuilder("msiexec " + string.Join(" ", Args) + "\n");
@@ -204,21 +209,35 @@ namespace MsiExecStandIn
 			File.WriteAllText(ExitFile, Code + "\n");
 
 			// the work done, its window shows for a moment, long enough for a watcher polling for it (every 100 ms) to
-			// see it; when the caller of a setup.exe watches it (STANDIN_WATCHED=1), it stays until the watcher waits on
-			// this process (the kernel32 stand-in then leaves <exit code file>.waited), for at most 30 s
+			// see it; with the server grabbed no watcher can find it meanwhile, so one that found it before (the user32
+			// stand-in then left <exit code file>.found) waits on this process, which stays until that wait has begun
+			// (the kernel32 stand-in leaves <exit code file>.waited), for at most 30 s
 			IntPtr Display = Action != null ? HiddenWindow() : IntPtr.Zero;
 			Thread.Sleep(600);
-			for (int Waited = 0; Display != IntPtr.Zero && Environment.GetEnvironmentVariable("STANDIN_WATCHED") == "1" && Waited < 30000 && !File.Exists(ExitFile + ".waited"); Waited += 20)
-			{
-				Thread.Sleep(20);
-			}
-			File.Delete(ExitFile + ".waited");
 			if (Display != IntPtr.Zero)
 			{
-				XDestroyWindow(Display, m_Window);
+				XGrabServer(Display);
 				XSync(Display, false);
+				bool Watched = File.Exists(ExitFile + ".found");
+				if (!Watched)
+				{
+					XDestroyWindow(Display, m_Window);
+				}
+				XUngrabServer(Display);
+				XSync(Display, false);
+				for (int Waited = 0; Watched && Waited < 30000 && !File.Exists(ExitFile + ".waited"); Waited += 20)
+				{
+					Thread.Sleep(20);
+				}
+				if (Watched)
+				{
+					XDestroyWindow(Display, m_Window);
+					XSync(Display, false);
+				}
 				XCloseDisplay(Display);
 			}
+			File.Delete(ExitFile + ".found");
+			File.Delete(ExitFile + ".waited");
 			return Code;
 		}
 

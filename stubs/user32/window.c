@@ -1,7 +1,9 @@
 /* Stand-in for user32's FindWindow, GetWindowThreadProcessId and ExitWindowsEx as Setup uses them.
  * Windows are the X11 windows of the display in DISPLAY: FindWindow matches the class against WM_CLASS
  * (instance or class part) and the title against WM_NAME (a NULL argument matches any); the process of
- * a window is its _NET_WM_PID. ExitWindowsEx reboots nothing: it appends the request (time, flags,
+ * a window is its _NET_WM_PID. FindWindow scans with the server grabbed, and for the window it finds it leaves
+ * EXITCODE_DIR/<pid>.found (default ~/.mono/exitcodes), which tells a stand-in program (msiexec) that a watcher
+ * has its window and will wait on it. ExitWindowsEx reboots nothing: it appends the request (time, flags,
  * reason) to the file named by EXITWINDOWS_LOG (default ~/.mono/exitwindows.log). */
 #include <stdio.h>
 #include <stdlib.h>
@@ -23,6 +25,8 @@ extern int XFetchName(Display *dpy, Window w, char **name);
 extern int XFree(void *data);
 extern int XSync(Display *dpy, Bool discard);
 extern XErrorHandler XSetErrorHandler(XErrorHandler handler);
+extern int XGrabServer(Display *dpy);
+extern int XUngrabServer(Display *dpy);
 extern Atom XInternAtom(Display *dpy, const char *name, Bool only_if_exists);
 extern int XGetWindowProperty(Display *dpy, Window w, Atom property, long offset, long length, Bool del, Atom req_type,
 	Atom *actual_type, int *actual_format, unsigned long *nitems, unsigned long *bytes_after, unsigned char **prop);
@@ -80,15 +84,41 @@ static int ignore_errors(Display *Dpy, XErrorEvent *Err)
 	return 0;
 }
 
+static int window_pid(Display *Dpy, Window W)
+{
+	Atom type;
+	int format, pid = 0;
+	unsigned long count, after;
+	unsigned char *data = NULL;
+	if (XGetWindowProperty(Dpy, W, XInternAtom(Dpy, "_NET_WM_PID", False), 0, 1, False,
+			XA_CARDINAL, &type, &format, &count, &after, &data) == Success && data && count == 1)
+		pid = (int)*(unsigned long *)data;
+	if (data)
+		XFree(data);
+	return pid;
+}
+
 void *FindWindow(const char *ClassName, const char *WindowName)
 {
 	Display *dpy = display();
 	Window w;
+	int pid;
 	if (!dpy)
 		return NULL;
 	XErrorHandler old = XSetErrorHandler(ignore_errors);
+	XGrabServer(dpy);
 	XSync(dpy, False);
 	w = search(dpy, DefaultRootWindow(dpy), ClassName, WindowName);
+	if (w && (pid = window_pid(dpy, w)) > 0) {
+		char path[4096];
+		const char *dir = getenv("EXITCODE_DIR");
+		FILE *f;
+		snprintf(path, sizeof path, "%s%s/%d.found", dir && *dir ? dir : getenv("HOME") ? getenv("HOME") : ".",
+			dir && *dir ? "" : "/.mono/exitcodes", pid);
+		if ((f = fopen(path, "w")))
+			fclose(f);
+	}
+	XUngrabServer(dpy);
 	XSync(dpy, False);
 	XSetErrorHandler(old);
 	return (void *)w;
@@ -97,18 +127,11 @@ void *FindWindow(const char *ClassName, const char *WindowName)
 int GetWindowThreadProcessId(void *Wnd, int *ProcessId)
 {
 	Display *dpy = display();
-	Atom type;
-	int format, pid = 0;
-	unsigned long count, after;
-	unsigned char *data = NULL;
+	int pid;
 	if (!dpy || !Wnd)
 		return 0;
 	XErrorHandler old = XSetErrorHandler(ignore_errors);
-	if (XGetWindowProperty(dpy, (Window)Wnd, XInternAtom(dpy, "_NET_WM_PID", False), 0, 1, False,
-			XA_CARDINAL, &type, &format, &count, &after, &data) == Success && data && count == 1)
-		pid = (int)*(unsigned long *)data;
-	if (data)
-		XFree(data);
+	pid = window_pid(dpy, (Window)Wnd);
 	XSetErrorHandler(old);
 	if (pid <= 0)
 		return 0;
