@@ -113,8 +113,10 @@ void *FindWindow(const char *ClassName, const char *WindowName)
 		char path[4096];
 		const char *dir = getenv("EXITCODE_DIR");
 		FILE *f;
-		snprintf(path, sizeof path, "%s%s/%d.found", dir && *dir ? dir : getenv("HOME") ? getenv("HOME") : ".",
-			dir && *dir ? "" : "/.mono/exitcodes", pid);
+		if (dir && *dir)
+			snprintf(path, sizeof path, "%s/%d.found", dir, pid);
+		else
+			snprintf(path, sizeof path, "%s/.mono/exitcodes/%d.found", getenv("HOME") ? getenv("HOME") : ".", pid);
 		if ((f = fopen(path, "w")))
 			fclose(f);
 	}
