@@ -361,7 +361,8 @@ namespace Vis3DNavigation
 
     private void Chart2DNavig_MouseMove(object sender, MouseEventArgs e)
     {
-      _toolSelectBox.OnMouseMove(this.CreateGraphics(), e.X, e.Y);
+      using (Graphics g = this.CreateGraphics())
+        _toolSelectBox.OnMouseMove(g, e.X, e.Y);
     }
 
     private void Chart2DNavig_MouseDown(object sender, MouseEventArgs e)
