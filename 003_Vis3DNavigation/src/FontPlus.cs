@@ -161,8 +161,9 @@ namespace Vis3DNavigation
 				// Setting the size it already has does nothing and keeps the current Font.
 				if (value != _initSize)
 				{
-					Rescale((double)_scaledSize / (double)_initSize * (double)value);
+					double scaleFactor = (double)_scaledSize / (double)_initSize;
 					_initSize = value;
+					Rescale(scaleFactor);
 				}
 			}
 		}
