@@ -114,9 +114,11 @@ namespace Vis3DNavigation
 
             // Our attributes follow
             BoxFeatures = SrcParams.BoxFeatures;
-            // If the source was never set, its infinite ranges get swapped into finite-looking
-            // order and marked valid here.
-            SetWorldRectArea(SrcParams.m_XRange[0], SrcParams.m_XRange[1], SrcParams.m_YRange[0], SrcParams.m_YRange[1]);
+            // If the source was never set, our ranges are reset to the empty, not valid state.
+            if (SrcParams.m_bRangesAreValid)
+                SetWorldRectArea(SrcParams.m_XRange[0], SrcParams.m_XRange[1], SrcParams.m_YRange[0], SrcParams.m_YRange[1]);
+            else
+                ResetToInitialState();
             SetWorldGridSteps(SrcParams.m_XGridStep, SrcParams.m_YGridStep);
         }
 
