@@ -1163,31 +1163,31 @@ namespace Vis3DNavigation
                     top = y;
                     bottom = 2 * m_PivotPoint.Y - y;
                 }
-                // The early return skips the clamp and the write to m_BoundRect, so the values
-                // built above are not used.
-                return;
-            }
-
-            if (y <= m_PivotPoint.Y)
-            {
-                top = y;
-                bottom = m_PivotPoint.Y;
+                // The values built above go on to the clamp and the write to m_BoundRect.
             }
             else
             {
-                top = m_PivotPoint.Y;
-                bottom = y;
-            }
+                if (y <= m_PivotPoint.Y)
+                {
+                    top = y;
+                    bottom = m_PivotPoint.Y;
+                }
+                else
+                {
+                    top = m_PivotPoint.Y;
+                    bottom = y;
+                }
 
-            if (x <= m_PivotPoint.X)
-            {
-                left = x;
-                right = m_PivotPoint.X;
-            }
-            else
-            {
-                left = m_PivotPoint.X;
-                right = x;
+                if (x <= m_PivotPoint.X)
+                {
+                    left = x;
+                    right = m_PivotPoint.X;
+                }
+                else
+                {
+                    left = m_PivotPoint.X;
+                    right = x;
+                }
             }
             // min-max box against limitation rectangle
             left = Math.Max(left, m_LimitRect.Left);
