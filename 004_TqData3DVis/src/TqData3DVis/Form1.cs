@@ -823,9 +823,9 @@ namespace TqData3DVis
                         }
                         if (boCustomPaletteChanged)
                         {
-                            // Copies the custom colours back from the dialog; this assumes the
-                            // dialog returns no more entries than m_SelColors holds.
-                            for (int nInd = 0; nInd < colorDialog.CustomColors.Length; nInd++)
+                            // Copies the custom colours back from the dialog, up to the number of
+                            // entries m_SelColors holds.
+                            for (int nInd = 0; nInd < Math.Min(m_SelColors.Length, colorDialog.CustomColors.Length); nInd++)
                                 m_SelColors[nInd] = System.Drawing.Color.FromArgb(ColorrefToRgba(colorDialog.CustomColors[nInd]));
                         }
                         if (newColor != origColor)
@@ -1330,6 +1330,8 @@ namespace TqData3DVis
 
         private void undoToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (m_arrSamples == null)
+                return;
             for (int nInd = 0; nInd < m_arrSamples.Length; nInd++)
             {
                 // Undo brings back every sample's state from the state read at load, not just the
