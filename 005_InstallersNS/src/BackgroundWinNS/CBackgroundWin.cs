@@ -63,6 +63,7 @@ namespace BackgroundWinNS
 		private static string m_SetupFolder = string.Empty;
 		private static bool m_WISSavedLimitSystemRestoreCheckpointing = false;
 		private static bool m_WISLimSysRestChckpntPrevPresent = false;
+		private static bool m_WISLimSysRestChckpntCaptured = false;
 		private static string m_SetupInfoXMLFilespec = string.Empty;
 		private static Form m_FormRef;
 		private static CBackgroundWin m_Instance;
@@ -464,6 +465,7 @@ namespace BackgroundWinNS
 
 		public static void CaptureWISRestoreCheckpointing()
 		{
+			m_WISLimSysRestChckpntCaptured = true;
             if (CGenUtils.RegValExists(Registry.LocalMachine, REG_KEYNAME_WIS, REG_WIS_LIMITSYSRESTCHECKPOINTING))
 			{
                 m_WISLimSysRestChckpntPrevPresent = true;
@@ -482,6 +484,9 @@ namespace BackgroundWinNS
 
 		public static void RestoreWISRestoreCheckpointing()
 		{
+			if (!m_WISLimSysRestChckpntCaptured)
+				return;
+
 			if (m_WISLimSysRestChckpntPrevPresent)
 			{
 				int RegVal = 0;
