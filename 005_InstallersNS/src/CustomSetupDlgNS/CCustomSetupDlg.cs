@@ -21,6 +21,7 @@ namespace CustomSetupDlgNS
     {
         // Members
         private System.Windows.Forms.TabPage m_tbpLocations;
+        private bool m_SmallResLayoutDone;
         #region Designer Variables
         private PathFieldNS.CPathField[] m_PathFields = new PathFieldNS.CPathField[0];
         private System.Windows.Forms.Button btnDeselectAll;
@@ -181,12 +182,13 @@ namespace CustomSetupDlgNS
         #region Private Methods
         private void CCustomSetupDlg_Layout(object sender, System.Windows.Forms.LayoutEventArgs e)
         {
-            // Layout fires repeatedly, and each call scales the heights again. Example: a height
-            // of 400 becomes 300 and then 225 on a second pass.
+            // Layout fires repeatedly, so the heights are scaled only on the first pass. Example: a
+            // height of 400 becomes 300 and stays there.
             this.SuspendLayout();
 
-            if (CSetupInit.IsSpecialSmallResolution(this))
+            if (!m_SmallResLayoutDone && CSetupInit.IsSpecialSmallResolution(this))
             {
+                m_SmallResLayoutDone = true;
                 // Shrinks the tab area to 75% of its height and the list to 82% of its height. The
                 // form is then sized to 3.75 button heights below the tabs, with the buttons one
                 // button height below.
