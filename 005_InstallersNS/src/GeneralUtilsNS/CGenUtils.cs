@@ -827,9 +827,8 @@ namespace GeneralUtilsNS
                 // using Kernel32, we first check to see if the IsWow64Process function exists and then see if our process is a Wow64 process
                 IntPtr handle = CNativeMethods.GetProcAddress(CNativeMethods.GetModuleHandle("kernel32.dll"), "IsWow64Process");
                 // The API is called only when kernel32 exports it and the version check passes;
-                // the check needs a minor of at least 1, so version 6.0 and a 10.0 minor of 0 both
-                // return false.
-                if (handle != System.IntPtr.Zero && System.Environment.OSVersion.Version.Major >= 6 && System.Environment.OSVersion.Version.Minor >= 1)
+                // the check needs version 6.1 or later, so version 6.0 returns false.
+                if (handle != System.IntPtr.Zero && System.Environment.OSVersion.Version >= new Version(6, 1))
                 {
                     using(Process currentProcess = Process.GetCurrentProcess())
                     {
