@@ -233,7 +233,7 @@ namespace InstalledMSIProductsNS
       // Need to add space for NULL char for interface
       StringBuilder ProductCode = new StringBuilder(39);
       uint MsiResult = 0;
-      while (MsiResult != CConst.MSI_ERR_NO_MORE_ITEMS) // Loop until no more products
+      while (MsiResult == 0) // Loop until no more products or an enumeration error
       {
         // A product code is a 38-character braced GUID plus the terminating null, giving 39.
         ProductCode.EnsureCapacity(39); // Need 38+1 chars
