@@ -115,7 +115,7 @@ namespace InstallersNS
                     arguments.Append(" ");
                     arguments.Append("/V");
                     arguments.Append("\"");
-                    arguments.Append(msiArgs.ToString().Trim());
+                    arguments.Append(msiArgs.ToString().Trim().Replace("\"", "\\\""));
                     arguments.Append("\"");
                 }
 
