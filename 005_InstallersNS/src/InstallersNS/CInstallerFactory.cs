@@ -402,8 +402,11 @@ namespace InstallersNS
                             return null;
                         }
                     }
-                    targetMSIs = Directory.GetFiles(fullTargetURL, "*.msi");
-                    targetEXEs = Directory.GetFiles(fullTargetURL, "*setup.exe");
+                    else
+                    {
+                        targetMSIs = Directory.GetFiles(fullTargetURL, "*.msi");
+                        targetEXEs = Directory.GetFiles(fullTargetURL, "*setup.exe");
+                    }
                 }
                 else
                 {
