@@ -78,7 +78,7 @@ namespace InstallersNS
 				if ( !string.IsNullOrEmpty( strCmdLine ) )
 					arguments.Append( strCmdLine );  // Ex: "/s" has to be followed by "-v ..." (char between is a space).
 				if ( !string.IsNullOrEmpty(orgLogFilespec.ToString().Trim()) )
-					arguments.AppendFormat( @" /V""{0}""", orgLogFilespec.ToString().Trim() );
+					arguments.AppendFormat( @" /V""{0}""", orgLogFilespec.ToString().Trim().Replace( "\"", "\\\"" ) );
 				status = OwnerInstaller.RunInstallProc( OwnerInstaller.InstallerFilespecSetup,
 														arguments.ToString() );
 			}
