@@ -19,6 +19,10 @@ namespace LicenseAgreementDlgNS
     {
         private const string XTAG_EULATEXT = "EULATEXT";
 
+        private bool m_origHeightsSaved = false;
+        private int m_origLblInfoH = 0;
+        private int m_origEulaH = 0;
+
         public CLicenseAgreementDlg()
         {
             InitializeComponent();
@@ -86,16 +90,22 @@ namespace LicenseAgreementDlgNS
             {
                 this.Size = Owner.Size;
 
-                int lblH = (int)(lblInfo.Height * 0.85f);
-                // Taken before the resize, which moves lblInfo.Bottom.
-                int bottomLbl = lblInfo.Bottom;
+                if (!m_origHeightsSaved)
+                {
+                    m_origLblInfoH = lblInfo.Height;
+                    m_origEulaH = rtbEULA.Height;
+                    m_origHeightsSaved = true;
+                }
+                int lblH = (int)(m_origLblInfoH * 0.85f);
+                // The label's original bottom, from its height before any resize.
+                int bottomLbl = lblInfo.Top + m_origLblInfoH;
                 lblInfo.Size = new Size((Width - (lblInfo.Left * 2)), lblH);
 
                 // Uses the new height: a 40-pixel label becomes 34, so the agreement box starts 5
                 // pixels (34 × 0.15 = 5.1, truncated) above the label's old bottom.
                 rtbEULA.Top = bottomLbl - (int)(lblInfo.Height * 0.15f);
                 rtbEULA.Width = lblInfo.Width;
-                rtbEULA.Height = (int)(rtbEULA.Height * 0.9f);
+                rtbEULA.Height = (int)(m_origEulaH * 0.9f);
 
                 rbNotAgree.Top = rtbEULA.Bottom + (int)(rbNotAgree.Height * 0.5f);
                 rbAgree.Top = rbNotAgree.Bottom + (int)(rbAgree.Height * 0.5f);
