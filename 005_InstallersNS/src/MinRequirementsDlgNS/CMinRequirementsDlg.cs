@@ -441,9 +441,10 @@ namespace MinRequirementsDlgNS
 				}
 				catch 
 				{
-					// The launch failed before any wait, so the RunOnce value set above is left in
-					// place on this path.
+					// The launch failed before any wait, so the RunOnce value set above is removed
+					// on this path.
 					this.DialogResult = DialogResult.Retry;
+					CGenUtils.DeleteRegVal(Registry.LocalMachine, @"Software\Microsoft\Windows\CurrentVersion\RunOnce", "SetupExe");
 					errMessage = CLocalStr.GetRCStr("CMINREQUIREMENTSDLG_BAD_DOTNET_INSTALL") + 
 						Environment.NewLine + WISFile + Environment.NewLine + 
 						CLocalStr.GetRCStr("CSTARTUP_COMPLETE_CANNOT_CONTINUE");
