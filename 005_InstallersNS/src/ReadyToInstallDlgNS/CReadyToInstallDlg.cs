@@ -214,11 +214,18 @@ namespace ReadyToInstallDlgNS
 		{
 			bool NoErr = true;
 			// A nonempty folder or enabled logging triggers creation; CreateDirectory succeeds
-			// when the folder already exists, and throws rather than returning null for an empty
-			// or null path or missing rights.
+			// when the folder already exists; a throw for an empty or null path or missing rights
+			// counts as a failure.
 			if ((SetupInit.MSILoggingFolder != null && SetupInit.MSILoggingFolder.Length > 0) || SetupInit.EnableMSILogging)
 			{
-				DirectoryInfo DirInfo = System.IO.Directory.CreateDirectory(SetupInit.MSILoggingFolder);
+				DirectoryInfo DirInfo = null;
+				try
+				{
+					DirInfo = System.IO.Directory.CreateDirectory(SetupInit.MSILoggingFolder);
+				}
+				catch (Exception)
+				{
+				}
 				// check directory existence
 				if (DirInfo == null)
 				{
