@@ -662,9 +662,9 @@ namespace SetupInitNS
 			for (int i = 0; i < tokens.Length; ++i)
 			{
 				if (string.Compare("[ProgramFiles32]", tokens[i], true, CultureInfo.InvariantCulture) == 0)
-					tokens[i] = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+					tokens[i] = Environment.GetEnvironmentVariable("ProgramFiles(x86)") ?? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
 				else if (string.Compare("[ProgramFiles64]", tokens[i], true, CultureInfo.InvariantCulture) == 0)
-					tokens[i] = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+					tokens[i] = Environment.GetEnvironmentVariable("ProgramW6432") ?? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
 			}
 			System.Text.StringBuilder builder = new System.Text.StringBuilder();
 			foreach (string token in tokens)
