@@ -30,7 +30,7 @@ namespace InstallersNS
         /// folder sits under the root, so the first driver folder found always begins a new driver
         /// subtree.
         /// </summary>
-        private static string m_PreviousParentDriverFolder = CGenUtils.FixPath(CGenUtils.GetRootFolder()).ToLower(Thread.CurrentThread.CurrentCulture);
+        private static string m_PreviousParentDriverFolder = CGenUtils.FixPath(CGenUtils.GetRootFolder()).ToLower(System.Globalization.CultureInfo.InvariantCulture);
 
         private CInstallerFactory()
         {
@@ -385,7 +385,7 @@ namespace InstallersNS
                 // it with RootSetupFolder does not double the separator. Example: root "c:\media\"
                 // with "\drv\a" gives "c:\media\drv\a\".
                 string fullTargetURL = this.m_SetupInit.RootSetupFolder + CGenUtils.FixPath(CGenUtils.CleanLeadingFolderSep(tmpTarget));
-                fullTargetURL = fullTargetURL.ToLower(Thread.CurrentThread.CurrentCulture);
+                fullTargetURL = fullTargetURL.ToLower(System.Globalization.CultureInfo.InvariantCulture);
                 // The directory of the target is scanned only when the driver-only model is off
                 // and this is not a driver nested inside a driver subtree. Otherwise the exact
                 // package is built from InstallName without checking that it exists.
@@ -555,7 +555,7 @@ namespace InstallersNS
             // sorting see the same form as the other lowercased paths.
             if (Result != null)
             {
-                Result.SourceFolder = CGenUtils.FixPath(CurrFolder.ToLower(Thread.CurrentThread.CurrentCulture));
+                Result.SourceFolder = CGenUtils.FixPath(CurrFolder.ToLower(System.Globalization.CultureInfo.InvariantCulture));
             }
             
             return Result;
@@ -760,8 +760,8 @@ namespace InstallersNS
                                         exeTarget = this.m_SetupInit.RootSetupFolder + CGenUtils.FixPath(exeTarget) + tmpTarget;
                                     }
 
-                                    msiTarget = msiTarget.ToLower(Thread.CurrentThread.CurrentCulture);
-                                    exeTarget = exeTarget.ToLower(Thread.CurrentThread.CurrentCulture);                                   
+                                    msiTarget = msiTarget.ToLower(System.Globalization.CultureInfo.InvariantCulture);
+                                    exeTarget = exeTarget.ToLower(System.Globalization.CultureInfo.InvariantCulture);                                   
 
                                     // Existence is checked only outside the driver-only model, and
                                     // only for non-driver patches that have an MSP target. An
@@ -810,7 +810,7 @@ namespace InstallersNS
                                             newInstaller.RunInstallerBehavior = new CIRunPatchMSP(ref newInstaller);
                                         }
 
-                                        newInstaller.SourceFolder = CGenUtils.FixPath(Folder.ToLower(Thread.CurrentThread.CurrentCulture));
+                                        newInstaller.SourceFolder = CGenUtils.FixPath(Folder.ToLower(System.Globalization.CultureInfo.InvariantCulture));
                                         PatchInstallers.Add(newInstaller);
                                     }
                                 }
@@ -834,7 +834,7 @@ namespace InstallersNS
                         if (File.Exists(exeOrMSPExpectedTxtFilespec) && TextFileIsOk(exeOrMSPExpectedTxtFilespec))
                         {
                             CPatchInstaller newInstaller = new CPatchInstaller(
-                                                            String.Empty, ExeOrMSPFilespec.ToLower(Thread.CurrentThread.CurrentCulture), exeOrMSPExpectedTxtFilespec);
+                                                            String.Empty, ExeOrMSPFilespec.ToLower(System.Globalization.CultureInfo.InvariantCulture), exeOrMSPExpectedTxtFilespec);
 
                             newInstaller.RunInstallerBehavior = new CIRunPatchEXE(ref newInstaller);
 
@@ -843,7 +843,7 @@ namespace InstallersNS
                                         !String.IsNullOrEmpty(newInstaller.UIProductName) &&
                                         String.Compare(newInstaller.UIProductName, "BadRequiredParam", true, System.Globalization.CultureInfo.InvariantCulture) != 0)
                             {
-                                newInstaller.SourceFolder = CGenUtils.FixPath(Folder.ToLower(Thread.CurrentThread.CurrentCulture));
+                                newInstaller.SourceFolder = CGenUtils.FixPath(Folder.ToLower(System.Globalization.CultureInfo.InvariantCulture));
                                 PatchInstallers.Add(newInstaller);
                             }
                            
@@ -856,7 +856,7 @@ namespace InstallersNS
                         if (File.Exists(exeOrMSPExpectedTxtFilespec) && TextFileIsOk(exeOrMSPExpectedTxtFilespec))
                         {
                             CPatchInstaller newInstaller = new CPatchInstaller(
-                                                MSPFilespec.ToLower(Thread.CurrentThread.CurrentCulture), String.Empty, exeOrMSPExpectedTxtFilespec);
+                                                MSPFilespec.ToLower(System.Globalization.CultureInfo.InvariantCulture), String.Empty, exeOrMSPExpectedTxtFilespec);
 
                             newInstaller.RunInstallerBehavior = new CIRunPatchMSP(ref newInstaller);
 
@@ -865,7 +865,7 @@ namespace InstallersNS
                                         !String.IsNullOrEmpty(newInstaller.UIProductName) &&
                                         String.Compare(newInstaller.UIProductName, "BadRequiredParam", true, System.Globalization.CultureInfo.InvariantCulture) != 0)
                             {
-                                newInstaller.SourceFolder = CGenUtils.FixPath(Folder.ToLower(Thread.CurrentThread.CurrentCulture));
+                                newInstaller.SourceFolder = CGenUtils.FixPath(Folder.ToLower(System.Globalization.CultureInfo.InvariantCulture));
                                 PatchInstallers.Add(newInstaller);
                             }
                             
@@ -954,7 +954,7 @@ namespace InstallersNS
             // all succeeding folders in the tree that contain drivers can be bypassed, unless we are in DriverOnly mode.
             // The method passes guidance to the NormalInstaller by way of the static CInstallerFactory singleton.
 
-            string inFolder = CurrFolder.ToLower(Thread.CurrentThread.CurrentCulture);
+            string inFolder = CurrFolder.ToLower(System.Globalization.CultureInfo.InvariantCulture);
 
 
             // Removes one trailing separator so that Split does not add an empty last component.
@@ -967,7 +967,7 @@ namespace InstallersNS
             int inFolderCompLen = inFolderComponents.GetLength(0);
 
 
-            string prevFolder = m_PreviousParentDriverFolder.ToLower(Thread.CurrentThread.CurrentCulture);
+            string prevFolder = m_PreviousParentDriverFolder.ToLower(System.Globalization.CultureInfo.InvariantCulture);
 
             if (prevFolder.EndsWith( Path.DirectorySeparatorChar.ToString() ))
             {
@@ -991,7 +991,7 @@ namespace InstallersNS
                 {
                     // CurrFolder is the first folder determined to be a driver (occurring in the same folder structure of the most recent other driver)
                     m_RootParentInstallerIsDriver = true;
-                    m_PreviousParentDriverFolder = CGenUtils.FixPath(inFolder).ToLower(Thread.CurrentThread.CurrentCulture);
+                    m_PreviousParentDriverFolder = CGenUtils.FixPath(inFolder).ToLower(System.Globalization.CultureInfo.InvariantCulture);
 
                 }
                 
@@ -1007,7 +1007,7 @@ namespace InstallersNS
                 if (CurrInstIsDriver == true)
                 {
                     m_RootParentInstallerIsDriver = true;
-                    m_PreviousParentDriverFolder = CGenUtils.FixPath(inFolder).ToLower(Thread.CurrentThread.CurrentCulture);
+                    m_PreviousParentDriverFolder = CGenUtils.FixPath(inFolder).ToLower(System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
 

@@ -906,8 +906,8 @@ namespace InstallersNS
 
 				if (!String.IsNullOrEmpty(RawProdDir) && !String.IsNullOrEmpty(RawInstallName))
 				{
-					RawProdDir = RawProdDir.ToLower(Thread.CurrentThread.CurrentCulture);
-					RawInstallName = RawInstallName.ToLower(Thread.CurrentThread.CurrentCulture);
+					RawProdDir = RawProdDir.ToLower(CultureInfo.InvariantCulture);
+					RawInstallName = RawInstallName.ToLower(CultureInfo.InvariantCulture);
 					// We have to translate the section so we can do
 					// comparisions against the path and directory within media list
 					RawValues.Append(SetupInit.RootSetupFolder);

@@ -145,8 +145,8 @@ namespace SetupInitNS
 			// save, in case we need it granularly
             m_XMLFilespec = Filespec;
 			// The stored value keeps its case while the returned value is lower-cased with the
-			// current culture.
-			return Filespec.ToLower(Thread.CurrentThread.CurrentCulture);
+			// invariant culture.
+			return Filespec.ToLower(CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
@@ -198,9 +198,9 @@ namespace SetupInitNS
                     REG_DRVR_COMPARE_ROOT_FOLDER_VAL, string.Empty);
                 if (string.IsNullOrEmpty(src) || !Directory.Exists(src))
                     return FolderReplaced;
-                // Lower-cased with the current culture so the replacement root has the same case
+                // Lower-cased with the invariant culture so the replacement root has the same case
                 // as the path returned by GetSetupInfoXMLFilespec.
-                m_SetupFolder = CGenUtils.FixPath(src).ToLower(Thread.CurrentThread.CurrentCulture);
+                m_SetupFolder = CGenUtils.FixPath(src).ToLower(CultureInfo.InvariantCulture);
                 FolderReplaced = true;
             }
             return FolderReplaced;

@@ -349,9 +349,9 @@ namespace SetupNS
                 xmlSequenceFilepec = CGenUtils.FixPath(Environment.CurrentDirectory) + XMLFileName;
             }
 
-            // The path is lowercased using the current culture, so the returned path can differ in
+            // The path is lowercased using the invariant culture, so the returned path can differ in
             // case from the name on disk.
-            xmlSequenceFilepec = xmlSequenceFilepec.ToLower(Thread.CurrentThread.CurrentCulture);
+            xmlSequenceFilepec = xmlSequenceFilepec.ToLower(CultureInfo.InvariantCulture);
             return xmlSequenceFilepec;
         }
 
