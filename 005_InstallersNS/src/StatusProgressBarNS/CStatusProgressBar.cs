@@ -106,8 +106,8 @@ namespace StatusProgressBarNS
 			// Clear the text in panel 1 set by previous operations
 			Panels[0].Text = String.Empty;
 
-			// Set the progress bar back to 0.
-			m_ProgressBar.Value = 0;
+			// Set the progress bar back to its minimum.
+			m_ProgressBar.Value = m_ProgressBar.Minimum;
 
 			// Check if we should display it.
 			if(!e.ProgressBarIsVisible)
