@@ -777,7 +777,14 @@ namespace InstrumentSimulatorSetup
             OpenSeriesFileDialog.FileName = textBoxSeriesFilename.Text;
             // Path.GetDirectoryName takes only the directory part of the current text, so the
             // dialog opens beside the current series file.
-            OpenSeriesFileDialog.InitialDirectory = Path.GetDirectoryName(textBoxSeriesFilename.Text);
+            try
+            {
+                OpenSeriesFileDialog.InitialDirectory = Path.GetDirectoryName(textBoxSeriesFilename.Text);
+            }
+            catch (ArgumentException)
+            {
+                // empty or unusable path text: keep the dialog's default starting folder
+            }
             OpenSeriesFileDialog.Filter = "(*.SRS)|*.srs";
             if (OpenSeriesFileDialog.ShowDialog(this) == DialogResult.OK)
             {
