@@ -139,6 +139,11 @@ namespace InstrumentSimulatorSetup.Tests
                 all.OfType<Button>().First(c => c.Text.Replace("&", "") == "Open").PerformClick();
             });
             Assert.Equal(series, Control<TextBox>(form, "textBoxSeriesFilename").Text);
+
+            Control<TextBox>(form, "textBoxSeriesFilename").Text = "";
+            bool opened = false;
+            WhileOpen(browse.PerformClick, dialog => { opened = true; dialog.Close(); });
+            Assert.True(opened);
             form.Close();
         }
 

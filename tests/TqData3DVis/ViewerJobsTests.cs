@@ -299,6 +299,12 @@ namespace SuiteTests.TqData3DVis
                 Assert.Equal(StandardStates.Calibration, sample.SampleState);
                 Assert.Equal(ignoredBefore, s.Get<int[][][]>("m_arrCatDataLinks")[0][2].Length);
             }
+            using (ViewerSession s = new ViewerSession(false))
+            {
+                s.Form = new Form1(new string[0]);
+                s.Get<ToolStripMenuItem>("undoToolStripMenuItem").PerformClick();
+                Assert.Null(s.Get<CatSample[]>("m_arrSamples"));
+            }
         }
 
         [Fact]

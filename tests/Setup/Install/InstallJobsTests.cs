@@ -33,6 +33,7 @@ namespace SuiteTests.Setup.Install
         private const string Gamma = "{C3C3C3C3-0000-4000-8000-000000000001}";
         private const string Delta = "{D4D4D4D4-0000-4000-8000-000000000001}";
         private const string AlphaFix = "{E5E5E5E5-0000-4000-8000-000000000001}";
+        private const string PolicyKey = @"Software\Policies\Microsoft\Windows\Installer";
 
         /// <summary>
         /// What a run through the wizard saw: the closing dialog's text, the message boxes and the exit code.
@@ -292,6 +293,7 @@ namespace SuiteTests.Setup.Install
             using (InstallMedia media = new InstallMedia())
             {
                 media.Session.SetValue(Registry.CurrentUser, @"Software\Brimerel\Setup", "AutoExit", 1);
+                media.Session.SetValue(Registry.LocalMachine, PolicyKey, "LimitSystemRestoreCheckpointing", 0);
                 List<Form> forms = new List<Form>();
 
                 int code = media.Session.Run(forms.Add);
@@ -300,6 +302,8 @@ namespace SuiteTests.Setup.Install
                 Assert.Equal(5, Logged("AllFoundInstallers.xml", "UIProductName").Count);
                 Assert.DoesNotContain(forms, f => f is CLicenseAgreementDlg);
                 Assert.Empty(media.Installed());
+                // The machine's own restore-point policy is left as it was.
+                Assert.Equal(0, Registry.LocalMachine.OpenSubKey(PolicyKey).GetValue("LimitSystemRestoreCheckpointing"));
             }
         }
 

@@ -168,7 +168,7 @@ namespace SuiteTests.Setup.Start
 
         /// <summary>
         /// Each start of the program begins as a new process would: no instance of its singletons, no held start
-        /// mutex, no verbose flag.
+        /// mutex, no verbose flag, no restore-point policy taken.
         /// </summary>
         private static void ResetProgram()
         {
@@ -180,6 +180,7 @@ namespace SuiteTests.Setup.Start
             typeof(CStartup).GetField("m_Background", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             CStartup.ExitCode = 0;
             typeof(CStartup).GetField("m_VerboseErrors", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+            typeof(CBackgroundWin).GetField("m_WISLimSysRestChckpntCaptured", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
             foreach (Type type in typeof(CBackgroundWin).Assembly.GetTypes())
             {
                 FieldInfo instance = type.GetField("m_Instance", BindingFlags.Static | BindingFlags.NonPublic);
