@@ -60,7 +60,7 @@ namespace InstrumentSimulatorSetup.Tests
         }
 
         [Fact]
-        public void I1_StartShowsTheCurrentSettingsAndRecordsTheCompatibilityValue()
+        public void StartShowsTheCurrentSettingsAndRecordsTheCompatibilityValue()
         {
             SetBench("Simulator", 1);
             File.WriteAllText(Path.Combine(data, "omnicsettings.ini"),
@@ -86,7 +86,7 @@ namespace InstrumentSimulatorSetup.Tests
         }
 
         [Fact]
-        public void I1_StartRefusesWhileOmnicRunsOrWithoutADriver()
+        public void StartRefusesWhileOmnicRunsOrWithoutADriver()
         {
             using (var omnic = new Mutex(true, "NicoletOmnicMutex"))
             {
@@ -106,7 +106,7 @@ namespace InstrumentSimulatorSetup.Tests
         }
 
         [Fact]
-        public void I2_InstrumentAndSeriesChoicesEnableTheirControlsAndBrowseFillsTheSeriesFile()
+        public void InstrumentAndSeriesChoicesEnableTheirControlsAndBrowseFillsTheSeriesFile()
         {
             string series = Path.Combine(root, "run.srs");
             File.WriteAllText(series, "");
@@ -148,7 +148,7 @@ namespace InstrumentSimulatorSetup.Tests
         }
 
         [Fact]
-        public void I3_OkWritesTheChoiceBackAndCloses()
+        public void OkWritesTheChoiceBackAndCloses()
         {
             Form1 form = ShowForm();
             Control<ComboBox>(form, "comboBoxInstrumentType").SelectedIndex = 0;
@@ -180,7 +180,7 @@ namespace InstrumentSimulatorSetup.Tests
         }
 
         [Fact]
-        public void I4_CancelClosesAndWritesNothing()
+        public void CancelClosesAndWritesNothing()
         {
             string before = Snapshot();
             Form1 form = ShowForm();

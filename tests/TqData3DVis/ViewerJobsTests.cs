@@ -10,7 +10,7 @@ using Xunit;
 namespace SuiteTests.TqData3DVis
 {
     /// <summary>
-    /// The viewer's jobs V1-V10, each through Form1 started on the shipped sample file: its menu
+    /// The viewer's jobs, each through Form1 started on the shipped sample file: its menu
     /// items, buttons and tables, and the events of the 3D view as the wrapper raises them.
     /// </summary>
     public class ViewerJobsTests
@@ -65,7 +65,7 @@ namespace SuiteTests.TqData3DVis
         }
 
         [Fact]
-        public void V1_OpeningListsCategoriesFillsAxesAndDrawsThePoints_WrongFilesFail()
+        public void OpeningListsCategoriesFillsAxesAndDrawsThePoints_WrongFilesFail()
         {
             using (ViewerSession s = new ViewerSession())
             {
@@ -101,7 +101,7 @@ namespace SuiteTests.TqData3DVis
         }
 
         [Fact]
-        public void V2_ChangingAnAxisComboRedrawsWithThatColumn()
+        public void ChangingAnAxisComboRedrawsWithThatColumn()
         {
             using (ViewerSession s = new ViewerSession())
             {
@@ -114,7 +114,7 @@ namespace SuiteTests.TqData3DVis
         }
 
         [Fact]
-        public void V3_AddRemoveReorderAndColourRedraw_TooDarkColourIsRefused()
+        public void AddRemoveReorderAndColourRedraw_TooDarkColourIsRefused()
         {
             using (ViewerSession s = new ViewerSession())
             {
@@ -187,7 +187,7 @@ namespace SuiteTests.TqData3DVis
         }
 
         [Fact]
-        public void V4_SelectBoxClipsThe3DViewAndDoubleClickOrFullRangeReturnsToFullView()
+        public void SelectBoxClipsThe3DViewAndDoubleClickOrFullRangeReturnsToFullView()
         {
             using (ViewerSession s = new ViewerSession())
             {
@@ -237,7 +237,7 @@ namespace SuiteTests.TqData3DVis
         }
 
         [Fact]
-        public void V5_ResolutionSetsGlyphSizeOpacityAndLighting()
+        public void ResolutionSetsGlyphSizeOpacityAndLighting()
         {
             using (ViewerSession s = new ViewerSession())
             {
@@ -257,7 +257,7 @@ namespace SuiteTests.TqData3DVis
         }
 
         [Fact]
-        public void V6_PickingAPointFillsStatusBarAndTooltip_StatusButtonCopiesIt()
+        public void PickingAPointFillsStatusBarAndTooltip_StatusButtonCopiesIt()
         {
             using (ViewerSession s = new ViewerSession())
             {
@@ -274,7 +274,7 @@ namespace SuiteTests.TqData3DVis
         }
 
         [Fact]
-        public void V7_MarkingAPointMovesItToThatStateAndUndoRestoresTheFileStates()
+        public void MarkingAPointMovesItToThatStateAndUndoRestoresTheFileStates()
         {
             using (ViewerSession s = new ViewerSession())
             {
@@ -308,7 +308,7 @@ namespace SuiteTests.TqData3DVis
         }
 
         [Fact]
-        public void V8_CopyToClipboardCopiesThe3DViewPicture()
+        public void CopyToClipboardCopiesThe3DViewPicture()
         {
             using (ViewerSession s = new ViewerSession())
             {
@@ -320,7 +320,7 @@ namespace SuiteTests.TqData3DVis
         }
 
         [Fact]
-        public void V9_AboutOpensOnceAndCloses()
+        public void AboutOpensOnceAndCloses()
         {
             using (ViewerSession s = new ViewerSession())
             {
@@ -337,7 +337,7 @@ namespace SuiteTests.TqData3DVis
         }
 
         [Fact]
-        public void V10_ExitWritesTheStatesBesideTheInput()
+        public void ExitWritesTheStatesBesideTheInput()
         {
             using (ViewerSession s = new ViewerSession())
             {

@@ -47,7 +47,7 @@ namespace SuiteTests.Vis3DNavigation
         }
 
         [Fact]
-        public void N1_PointSetsAreDrawnOnAxesScaledToTheDataAndResetAndCleanStartAfresh()
+        public void PointSetsAreDrawnOnAxesScaledToTheDataAndResetAndCleanStartAfresh()
         {
             using (ChartHost host = new ChartHost())
             {
@@ -98,7 +98,7 @@ namespace SuiteTests.Vis3DNavigation
         }
 
         [Fact]
-        public void N2_DraggingMovingAndResizingTheBoxRaiseTheWorldRangesUnderIt()
+        public void DraggingMovingAndResizingTheBoxRaiseTheWorldRangesUnderIt()
         {
             using (ChartHost host = new ChartHost())
             {
@@ -143,7 +143,7 @@ namespace SuiteTests.Vis3DNavigation
         }
 
         [Fact]
-        public void N3_DoubleClickRequestsTheFullRangeAndResetToFullViewHidesTheBox()
+        public void DoubleClickRequestsTheFullRangeAndResetToFullViewHidesTheBox()
         {
             using (ChartHost host = new ChartHost())
             {

@@ -21,7 +21,7 @@ using static SuiteTests.Setup.Install.InstallMedia;
 namespace SuiteTests.Setup.Install
 {
     /// <summary>
-    /// The installation jobs of Setup (R1-R7), each run from CStartup.Main on the installation sample media:
+    /// The installation jobs of Setup, each run from CStartup.Main on the installation sample media:
     /// Sample Alpha 2.0.0 (MSI, upgrades 1.0.0), Sample Beta (.txt descriptor) with its child Sample Gamma, Sample
     /// Delta (setup.exe with its MSI) and the patch Sample Alpha Fix (Alpha 2.0.0 to 2.0.1).
     /// </summary>
@@ -106,7 +106,7 @@ namespace SuiteTests.Setup.Install
         }
 
         [Fact]
-        public void R1_DiscoveryFindsTheInstallersAndThePatchWithTheirParameters()
+        public void DiscoveryFindsTheInstallersAndThePatchWithTheirParameters()
         {
             using (InstallMedia media = new InstallMedia())
             {
@@ -139,7 +139,7 @@ namespace SuiteTests.Setup.Install
         }
 
         [Fact]
-        public void R2_InstallationRunsTheInstallersInPriorityOrderWithTheirCommandLines()
+        public void InstallationRunsTheInstallersInPriorityOrderWithTheirCommandLines()
         {
             using (InstallMedia media = new InstallMedia())
             {
@@ -169,7 +169,7 @@ namespace SuiteTests.Setup.Install
         }
 
         [Fact]
-        public void R2_UpgradeMediaUpgradesOnlyWhatIsInstalledAndLogsItInTheWindowsFolder()
+        public void UpgradeMediaUpgradesOnlyWhatIsInstalledAndLogsItInTheWindowsFolder()
         {
             using (InstallMedia media = new InstallMedia())
             {
@@ -186,7 +186,7 @@ namespace SuiteTests.Setup.Install
         }
 
         [Fact]
-        public void R3_ChildInstallerWaitsForItsParentsSuccess()
+        public void ChildInstallerWaitsForItsParentsSuccess()
         {
             using (InstallMedia media = new InstallMedia())
             {
@@ -208,7 +208,7 @@ namespace SuiteTests.Setup.Install
         }
 
         [Fact]
-        public void R4_PatchAppliesToItsTargetProductInstalledBefore()
+        public void PatchAppliesToItsTargetProductInstalledBefore()
         {
             using (InstallMedia media = new InstallMedia())
             {
@@ -230,7 +230,7 @@ namespace SuiteTests.Setup.Install
         }
 
         [Fact]
-        public void R4_PatchOnlyMediaAppliesItsPatchToTheInstalledTarget()
+        public void PatchOnlyMediaAppliesItsPatchToTheInstalledTarget()
         {
             using (InstallMedia media = new InstallMedia())
             {
@@ -249,7 +249,7 @@ namespace SuiteTests.Setup.Install
         }
 
         [Fact]
-        public void R5_ClosingAsksToRestartAfter3010AndYesRequestsTheRestart()
+        public void ClosingAsksToRestartAfter3010AndYesRequestsTheRestart()
         {
             using (InstallMedia media = new InstallMedia("3010"))
             {
@@ -265,7 +265,7 @@ namespace SuiteTests.Setup.Install
         }
 
         [Fact]
-        public void R6_PlugInHooksRunAtTheirPoints()
+        public void PlugInHooksRunAtTheirPoints()
         {
             using (InstallMedia media = new InstallMedia())
             {
@@ -288,7 +288,7 @@ namespace SuiteTests.Setup.Install
         }
 
         [Fact]
-        public void R7_AutoExitLeavesRightAfterDiscovery()
+        public void AutoExitLeavesRightAfterDiscovery()
         {
             using (InstallMedia media = new InstallMedia())
             {
@@ -308,7 +308,7 @@ namespace SuiteTests.Setup.Install
         }
 
         [Fact]
-        public void R7_AutoGenTxtFilesWritesADescriptorForEachInstaller()
+        public void AutoGenTxtFilesWritesADescriptorForEachInstaller()
         {
             using (InstallMedia media = new InstallMedia())
             {
@@ -330,7 +330,7 @@ namespace SuiteTests.Setup.Install
         }
 
         [Fact]
-        public void R7_DriverMediaComparisonReportsADriverOfAnotherVersion()
+        public void DriverMediaComparisonReportsADriverOfAnotherVersion()
         {
             using (InstallMedia media = new InstallMedia(driver: true))
             {

@@ -10,7 +10,7 @@ using Xunit;
 namespace SuiteTests.Setup.Start
 {
     /// <summary>
-    /// The start jobs of Setup (S1, S2), each run from CStartup.Main on the sample media.
+    /// The start jobs of Setup, each run from CStartup.Main on the sample media.
     /// </summary>
     public class StartJobsTests
     {
@@ -25,7 +25,7 @@ namespace SuiteTests.Setup.Start
         }
 
         [Fact]
-        public void S1_BackgroundWindowShowsItsStatusBarAndDiscoversTheMedia()
+        public void BackgroundWindowShowsItsStatusBarAndDiscoversTheMedia()
         {
             using (SetupSession session = new SetupSession())
             {
@@ -56,7 +56,7 @@ namespace SuiteTests.Setup.Start
         }
 
         [Fact]
-        public void S2_TooOldWindowsIsListedAndExitLeavesWithCode3()
+        public void TooOldWindowsIsListedAndExitLeavesWithCode3()
         {
             using (SetupSession session = new SetupSession())
             {

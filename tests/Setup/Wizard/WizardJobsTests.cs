@@ -23,7 +23,7 @@ using static SuiteTests.Setup.Wizard.WizardMedia;
 namespace SuiteTests.Setup.Wizard
 {
     /// <summary>
-    /// The wizard jobs of Setup (W1-W5), each run from CStartup.Main on the sample media with installers on it.
+    /// The wizard jobs of Setup, each run from CStartup.Main on the sample media with installers on it.
     /// </summary>
     public class WizardJobsTests
     {
@@ -75,7 +75,7 @@ namespace SuiteTests.Setup.Wizard
         }
 
         [Fact]
-        public void W1_LicenceShowsTheAgreementAndNextWaitsForIAccept()
+        public void LicenceShowsTheAgreementAndNextWaitsForIAccept()
         {
             using (WizardMedia media = new WizardMedia())
             {
@@ -113,7 +113,7 @@ namespace SuiteTests.Setup.Wizard
         }
 
         [Fact]
-        public void W2_CustomerInfoIsPrefilledRequiredAndCustomLeadsToCustomSetup()
+        public void CustomerInfoIsPrefilledRequiredAndCustomLeadsToCustomSetup()
         {
             using (WizardMedia media = new WizardMedia())
             {
@@ -153,7 +153,7 @@ namespace SuiteTests.Setup.Wizard
         }
 
         [Fact]
-        public void W3_CustomSetupKeepsOneDriverNoConflictsAndCheckedFolders()
+        public void CustomSetupKeepsOneDriverNoConflictsAndCheckedFolders()
         {
             using (WizardMedia media = new WizardMedia())
             {
@@ -233,7 +233,7 @@ namespace SuiteTests.Setup.Wizard
         }
 
         [Fact]
-        public void W4_ReadyToInstallWritesTheSettingsAndItsDetailsCopy()
+        public void ReadyToInstallWritesTheSettingsAndItsDetailsCopy()
         {
             using (WizardMedia media = new WizardMedia())
             {
@@ -332,7 +332,7 @@ namespace SuiteTests.Setup.Wizard
         [InlineData("INSTALLERS=\"104\">201", "CLicenseAgreementDlg CReadyToInstallDlg")]
         [InlineData("INSTALLERS=\"101\">202", "CLicenseAgreementDlg CReadyToInstallDlg")]
         [InlineData("INSTALLERS=\"101\">203", "CLicenseAgreementDlg CCustomerInfoDlg CCustomSetupDlg CReadyToInstallDlg")]
-        public void W5_TheMediaTypeDecidesTheScreensAndTheSerialNumberScreenStaysOut(string mediaAndMode, string screens)
+        public void TheMediaTypeDecidesTheScreensAndTheSerialNumberScreenStaysOut(string mediaAndMode, string screens)
         {
             using (SetupSession session = new SetupSession())
             {
