@@ -1,7 +1,7 @@
 #!/bin/sh
-# Makes the sample installation media for Setup (005_InstallersNS) in DEST (default /tmp/samplemedia; the
+# Makes the sample installation media for Setup in DEST (default /tmp/samplemedia; the
 # path must be lower case, as Setup lower-cases every media path): the XML files of
-# 005_InstallersNS/SampleMedia, the built Setup.exe beside them (the media root is Setup.exe's folder), and
+# Setup/SampleMedia, the built Setup.exe beside them (the media root is Setup.exe's folder), and
 # installers built from text with msitools' msibuild:
 #   10_alpha/alpha.msi            Sample Alpha 2.0.0, MSI only; its Upgrade table finds Alpha 1.0.0
 #   20_beta/beta.txt + beta.msi   Sample Beta, described by a .txt descriptor, with a child installer
@@ -19,10 +19,10 @@ set -e
 HERE=$(cd "$(dirname "$0")" && pwd)
 ROOT=$(cd "$HERE/../.." && pwd)
 DEST=${1:-/tmp/samplemedia}
-BIN=${SETUP_BIN:-$ROOT/005_InstallersNS/bin/Debug/net48}
+BIN=${SETUP_BIN:-$ROOT/Setup/bin/Debug/net48}
 rm -rf "$DEST" "$DEST-old"
 mkdir -p "$DEST" "$DEST-old"
-cp "$ROOT"/005_InstallersNS/SampleMedia/*.xml "$DEST"/ 2>/dev/null || true
+cp "$ROOT"/Setup/SampleMedia/*.xml "$DEST"/ 2>/dev/null || true
 if [ -f "$BIN/Setup.exe" ]; then
 	cp "$BIN"/*.exe "$BIN"/*.dll "$DEST"/
 	cp "$BIN"/*.config "$DEST"/ 2>/dev/null || true

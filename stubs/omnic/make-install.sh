@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Stand-in for the spectrometer software's installation that InstrumentSimulatorSetup (006) edits:
+# Stand-in for the spectrometer software's installation that InstrumentSimulatorSetup edits:
 # lays down, for the folder named, a program folder and a data folder set up for an iS50
 # (omnicsettings.ini, Param\ with the iS50 files, Param\Support\<model>\ with each model's
 # .con/.exp/.par files and the iS5 and iS50 .spa spectra, Simulator\ with the iS50 spectra), and

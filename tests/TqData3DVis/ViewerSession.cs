@@ -34,7 +34,7 @@ namespace SuiteTests.TqData3DVis
 
         public static string SamplePath([CallerFilePath] string here = "")
         {
-            return Path.Combine(Path.GetDirectoryName(here), "..", "..", "004_TqData3DVis", "sample", "sample.txt");
+            return Path.Combine(Path.GetDirectoryName(here), "..", "..", "TqData3DVis", "sample", "sample.txt");
         }
 
         public T Get<T>(string name)

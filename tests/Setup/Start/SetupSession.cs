@@ -41,7 +41,7 @@ namespace SuiteTests.Setup.Start
 
         public static string SampleMedia([CallerFilePath] string here = "")
         {
-            return Path.Combine(Path.GetDirectoryName(here), "..", "..", "..", "005_InstallersNS", "SampleMedia");
+            return Path.Combine(Path.GetDirectoryName(here), "..", "..", "..", "Setup", "SampleMedia");
         }
 
         public static string StandIn(string folder, string name, [CallerFilePath] string here = "")
