@@ -67,18 +67,18 @@ namespace InstallersNS
 
 				// Builds the msiexec part (UI level, log switch, properties) that setup.exe passes
 				// on to the Windows Installer.
-				StringBuilder orgLogFilespec = new StringBuilder();
+				StringBuilder msiArgs = new StringBuilder();
 				if ( !string.IsNullOrEmpty(strCmdLineIn) )
-					orgLogFilespec.AppendFormat( " {0}", strCmdLineIn ); // example(s): /qr, /qn
+					msiArgs.AppendFormat( " {0}", strCmdLineIn ); // example(s): /qr, /qn
 				if ( !string.IsNullOrEmpty(strLogFilespec) )
-					orgLogFilespec.AppendFormat( " {0}", strLogFilespec );
+					msiArgs.AppendFormat( " {0}", strLogFilespec );
 				if ( strProperty.Length > 0 )
-					orgLogFilespec.AppendFormat( " {0}", strProperty.ToString().Trim() );
+					msiArgs.AppendFormat( " {0}", strProperty.ToString().Trim() );
 				StringBuilder arguments = new StringBuilder();
 				if ( !string.IsNullOrEmpty( strCmdLine ) )
 					arguments.Append( strCmdLine );  // Ex: "/s" has to be followed by "-v ..." (char between is a space).
-				if ( !string.IsNullOrEmpty(orgLogFilespec.ToString().Trim()) )
-					arguments.AppendFormat( @" /V""{0}""", orgLogFilespec.ToString().Trim().Replace( "\"", "\\\"" ) );
+				if ( !string.IsNullOrEmpty(msiArgs.ToString().Trim()) )
+					arguments.AppendFormat( @" /V""{0}""", msiArgs.ToString().Trim().Replace( "\"", "\\\"" ) );
 				status = OwnerInstaller.RunInstallProc( OwnerInstaller.InstallerFilespecSetup,
 														arguments.ToString() );
 			}
