@@ -2375,7 +2375,7 @@ namespace BackgroundWinNS
                     {
                         uint Idx = 0;
                         uint LookupRetVal = (uint)0;
-                            while (LookupRetVal != 259 && LookupRetVal != 87)
+                            while (LookupRetVal == 0) // until no more products or an enumeration error
                             {
                                 StringBuilder ProductCode = new StringBuilder(39);
                                 ProductCode.EnsureCapacity(39);

@@ -223,8 +223,8 @@ namespace InstalledMSIProductsNS
 
     #region Private Functions
     /// <summary>
-    /// Enumerates products by index until MsiEnumProducts reports no more items. A product whose
-    /// name, version or language query fails is not added.
+    /// Enumerates products by index until MsiEnumProducts reports no more items or an error. A
+    /// product whose name, version or language query fails is not added.
     /// </summary>
     private static void FillList()
     {
