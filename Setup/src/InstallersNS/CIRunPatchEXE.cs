@@ -65,7 +65,7 @@ namespace InstallersNS
                 arguments.Append(" ");
                 arguments.Append("/V");
                 arguments.Append("\"");
-                arguments.Append(msiArgs.ToString().Trim());
+                arguments.Append(msiArgs.ToString().Trim().Replace("\"", "\\\""));
                 arguments.Append("\"");
             }
 

@@ -656,7 +656,7 @@ namespace SetupInitNS
 			if (string.Compare(string.Empty, Token, true, CultureInfo.InvariantCulture) == 0)
 				return ResultDir;
 
-			// Example: "[ProgramFiles32]\App" becomes the ProgramFiles folder, then "App", then a
+			// Example: "[ProgramFiles32]\App" becomes the 32-bit program files folder, then "App", then a
 			// trailing separator.
 			string[] tokens = Token.Split(Path.DirectorySeparatorChar.ToString().ToCharArray());
 			for (int i = 0; i < tokens.Length; ++i)
