@@ -148,18 +148,4 @@ namespace NativeMethodsNS
 		public static extern int AdjustTokenPrivileges(IntPtr TokenHandle, bool DisableAllPrivileges,
 			ref TOKEN_PRIVILEGES NewState, int BufferLength, IntPtr PreviousState, IntPtr ReturnLength);
 	}
-
-	/// <summary>
-	/// Windows Installer result codes the callers compare with.
-	/// </summary>
-	public sealed class CConst
-	{
-		private CConst()
-		{}
-
-		/// <summary>
-		/// ERROR_NO_MORE_ITEMS: an enumeration index is past the last item.
-		/// </summary>
-		public const uint MSI_ERR_NO_MORE_ITEMS = 259;
-	}
 }
