@@ -88,7 +88,7 @@ namespace LicenseAgreementDlgNS
             this.SuspendLayout();
             if (CSetupInit.IsSpecialSmallResolution(this))
             {
-                this.Size = Owner.Size;
+                this.Size = CBackgroundWin.GetThisAsOwner().Size;
 
                 if (!m_origHeightsSaved)
                 {
