@@ -112,6 +112,7 @@ namespace SuiteTests.Setup.Start
                 }
             });
             main.SetApartmentState(ApartmentState.STA);
+            main.IsBackground = true; // a start that timed out must not keep the test host alive
             main.Start();
             HashSet<Form> seen = new HashSet<Form>();
             DateTime giveUp = DateTime.Now.AddSeconds(60);
